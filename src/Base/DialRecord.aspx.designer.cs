@@ -1,0 +1,9 @@
+namespace POD.Admin.App.Base
+{
+    public partial class DialRecord
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl MessageBar;
+        protected global::System.Web.UI.WebControls.GridView GVRecord;
+    }
+}
