@@ -9,8 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using Anole.Common;
 using POD.BLL;
 using POD.Model;
-using POD.Admin.App.UI.Controls;
-using POD.Admin.App.UI.Entity;
 using POD.Admin.App.UI;
 using System.Threading;
 

@@ -11,7 +11,6 @@ using Brettle.Web.NeatUpload;
 using POD.Admin.App.UI;
 using POD.BLL;
 using POD.Model;
-using POD.Admin.Common;
 
 namespace POD.Admin.App.Base
 {

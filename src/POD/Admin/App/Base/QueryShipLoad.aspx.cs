@@ -9,7 +9,6 @@ using Anole.Common;
 using POD.Admin.App.UI;
 using POD.BLL;
 using Wuqi.Webdiyer;
-using POD.Admin.Common;
 
 namespace POD.Admin.App.Base
 {

@@ -13,7 +13,6 @@ using Anole;
 using Anole.Common;
 using POD.BLL;
 using POD.Admin.App.UI;
-using POD.Admin.App.UI.Controls;
 
 namespace POD.Admin.App.Base
 {

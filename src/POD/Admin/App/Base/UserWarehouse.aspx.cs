@@ -9,8 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using Anole.Common;
 using POD.BLL;
 using POD.Model;
-using POD.Admin.App.UI.Controls;
-using POD.Admin.App.UI.Entity;
 using POD.Admin.App.UI;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -59,7 +57,7 @@ namespace POD.Admin.App.Base
         {
             BaseApp app = new BaseApp();
             int adminID = 0;
-            if (!Utils.IsEmptyString(GetQueryStringValue("ID"))) adminID = int.Parse(GetQueryStringValue("ID"));
+            if (!Utils.IsEmptyString(q("ID"))) adminID = int.Parse(q("ID"));
             DataTable dt = app.GetUserWarehouses(adminID);
             if (dt != null && dt.Rows.Count > 0)
             {
@@ -85,7 +83,7 @@ namespace POD.Admin.App.Base
             try
             {
                 int adminID = 0;
-                if (!Utils.IsEmptyString(GetQueryStringValue("ID"))) adminID = int.Parse(GetQueryStringValue("ID"));
+                if (!Utils.IsEmptyString(q("ID"))) adminID = int.Parse(q("ID"));
                 List<int> warehouseList = new List<int>();
                 foreach (ListItem item in CBLWarehouse.Items)
                 {

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using Wuqi.Webdiyer;
 using POD.Admin.App.UI;
 using POD.BLL;
-using POD.Admin.Common;
 
 namespace POD.Admin.App.Base
 {

@@ -9,8 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using Anole.Common;
 using POD.BLL;
 using POD.Model;
-using POD.Admin.App.UI.Controls;
-using POD.Admin.App.UI.Entity;
 using POD.Admin.App.UI;
 using System.Threading;
 
@@ -74,16 +72,16 @@ namespace POD.Admin.App.Base
         private void SetPageloadDataBind()
         {
             BaseApp app = new BaseApp();
-            if (GetQueryStringValue("Mode").ToUpper() == "ADD") 
+            if (q("Mode").ToUpper() == "ADD") 
             {
                 Head1.Title = "新增车辆信息";
                 TxtLinceNum.Enabled = true;
             }
-            else if (GetQueryStringValue("Mode").ToUpper() == "EDIT") 
+            else if (q("Mode").ToUpper() == "EDIT") 
             {
                 Head1.Title = "编辑车辆信息";
-                string licensenum = GetQueryStringValue("licensenum");
-                string warehousename = GetQueryStringValue("warehousename");
+                string licensenum = q("licensenum");
+                string warehousename = q("warehousename");
                 TxtLinceNum.Text = licensenum.ToString();
                 DDLWarehouse.Items.FindByText(warehousename).Selected = true;
             }
@@ -96,14 +94,14 @@ namespace POD.Admin.App.Base
             try
             {
                 string msg = string.Empty;
-                if (GetQueryStringValue("Mode").ToUpper() == "ADD")
+                if (q("Mode").ToUpper() == "ADD")
                 {
                     app.AddVehicle(TxtLinceNum.Text.Trim(), int.Parse(DDLWarehouse.SelectedValue.Trim())); 
                     msg = "添加成功";
                 }
-                else if (GetQueryStringValue("Mode").ToUpper() == "EDIT")
+                else if (q("Mode").ToUpper() == "EDIT")
                 {
-                    app.UpdateVehicle(TxtLinceNum.Text.Trim(), int.Parse(DDLWarehouse.SelectedValue.Trim()), int.Parse(GetQueryStringValue("VID")));
+                    app.UpdateVehicle(TxtLinceNum.Text.Trim(), int.Parse(DDLWarehouse.SelectedValue.Trim()), int.Parse(q("VID")));
                     msg = "编辑成功";
                 }
                 string parentFormPage = GetRootPath() + "/App/Base/VehicleManage.aspx";//跳转回主页面 

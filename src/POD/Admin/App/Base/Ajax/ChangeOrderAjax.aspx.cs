@@ -26,9 +26,9 @@ namespace POD.Admin.App.Base.Ajax
                 {
                     if (Request["shipmentid"] != null && Request["poduser"] != null && Request["shiptophone"] != null)
                     {
-                        string shipmentid = RequestString("shipmentid");
-                        string poduser = RequestString("poduser");
-                        string shiptophone = RequestString("shiptophone");
+                        string shipmentid = g("shipmentid");
+                        string poduser = g("poduser");
+                        string shiptophone = g("shiptophone");
 
                         BaseApp bll = new BaseApp();
                         bll.ChangeOrder(shipmentid, poduser, shiptophone);

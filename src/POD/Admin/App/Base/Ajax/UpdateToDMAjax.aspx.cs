@@ -9,8 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using Anole.Common;
 using POD.BLL;
 using POD.Model;
-using POD.Admin.App.UI.Controls;
-using POD.Admin.App.UI.Entity;
 using POD.Admin.App.UI;
 using System.Text;
 
@@ -28,7 +26,7 @@ namespace POD.Admin.App.Base.Ajax
                 {
                     if (Request["orderid"] != null)
                     {
-                        string orderid = GetRequestStrParam("orderid");
+                        string orderid = g("orderid");
 
                         BaseApp app = new BaseApp();
                         string strError = app.UpdateSignInfoToDM(orderid);
