@@ -9,7 +9,7 @@ namespace POD.Admin
     {
         private void Application_Start(object sender, EventArgs e)
         {
-
+            log4net.Config.XmlConfigurator.Configure();
         }
 
         private void Application_End(object sender, EventArgs e)

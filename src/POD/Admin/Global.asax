@@ -1,0 +1,1 @@
+<%@ Application Inherits="POD.Admin.Global" Language="C#" %>
