@@ -122,6 +122,9 @@ namespace POD.Admin.App.Base
                 ShipToInfo ST = GetShipToInfo();
                 if (this.q("Mode").ToUpper() == "ADD")
                 {
+                    ST.Customer = this.TxtCustomer.Text.Trim();
+                    ST.Company = this.TxtCompany.Text.Trim();
+                    myApp.AddShipTo(ST);
                     sMsg = "添加成功";
                 }
                 else if (this.q("Mode").ToUpper() == "EDIT")
