@@ -72,7 +72,7 @@ namespace POD.Admin.App.Base
                         Label1.Text = "图片上传成功";
                         this.ImgSigPic.Src = "~/App/Base/PostPic.aspx?FilePath=" + fileUpLoad.FilePath;
                     }
-                    else
+                    else if (fileUpLoad != null)
                     {
                         Label1.Text = "图片上传失败！请联系管理员";
                     }
