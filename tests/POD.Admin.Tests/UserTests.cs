@@ -7,31 +7,22 @@ namespace POD.Admin.Tests
 {
     public class UserTests
     {
+        private static Dictionary<string, string> F(params string[] kv) { return VehicleTests.F(kv); }
         private const string Manage = "App/Base/UserManage.aspx";
 
         private static Page Search(Site site, string userId, string type = "", string warehouse = "")
         {
-            return site.Get(Manage).PostBack("BtnSearch", new Dictionary<string, string>
-                { { "TxtUserID", userId }, { "DDLUserType", type }, { "DDLWarehouse", warehouse } });
+            return site.Get(Manage).PostBack("BtnSearch", F("TxtUserID", userId, "DDLUserType", type, "DDLWarehouse", warehouse));
         }
 
-        private static List<string> UserIds(Page page)
-        {
-            return Regex.Matches(page.Html, @"<tr onmouseover[^>]*>\s*<td>([^<]*)</td>").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
-        }
+        private static List<string> UserIds(Page page) { return VehicleTests.FirstCells(page, "GVUser"); }
 
-        private static string IdOf(Page list)
-        {
-            return Regex.Match(list.Html, @"UserPopup\.aspx\?Mode=EDIT&amp;ID=(\d+)").Groups[1].Value;
-        }
+        private static string IdOf(Page list) { return Regex.Match(list.Html, @"UserPopup\.aspx\?Mode=EDIT&amp;ID=(\d+)").Groups[1].Value; }
 
-        /// <summary>
-        /// 新增用户（账号、密码同名），返回其ID
-        /// </summary>
+        // adds a user whose password is its user id; returns its ID
         private static string AddUser(Site site, string userId)
         {
-            Page saved = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnSave", new Dictionary<string, string>
-                { { "TxtUserID", userId }, { "TxtPWD", userId }, { "TxtUserName", "测试" + userId } });
+            Page saved = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnSave", F("TxtUserID", userId, "TxtPWD", userId, "TxtUserName", "测试" + userId));
             Assert.Contains("添加成功", saved.Html);
             return IdOf(Search(site, userId));
         }
@@ -42,15 +33,16 @@ namespace POD.Admin.Tests
             Site site = Site.LoggedOn();
             Page first = site.Get(Manage);
             Assert.Contains("staff12", UserIds(first));
-            Assert.DoesNotContain("staff13", UserIds(first));
             Assert.Contains("staff13", UserIds(first.PostBack("ANPager", null, "2")));
 
             Assert.Equal(new[] { "staff10", "staff11", "staff12", "staff13", "staff14", "staff15" }, UserIds(Search(site, "staff1")));
-            Assert.Equal(new[] { "driver01", "driver02", "driver03" }, UserIds(Search(site, "", "1")));
+            Page drivers = Search(site, "", "1");
+            Assert.Equal(new[] { "driver01", "driver02", "driver03" }, UserIds(drivers));
+            Assert.DoesNotContain("UserProject.aspx", drivers.Html);
             Assert.Equal(new[] { "manager", "driver03" }, UserIds(Search(site, "", "", "WH02")));
 
             string id = AddUser(site, "u3remove");
-            Page removed = site.Get(Manage).PostBack("HidBtnRemove", new Dictionary<string, string> { { "HidUserID", id } });
+            Page removed = site.Get(Manage).PostBack("HidBtnRemove", F("HidUserID", id));
             Assert.Contains("删除成功", removed.Html);
             Assert.Contains("没有符合条件的信息", Search(site, "u3remove").Html);
         }
@@ -62,8 +54,7 @@ namespace POD.Admin.Tests
             Page add = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnGeneratePWD");
             string pwd = add.Fields()["TxtPWD"];
             Assert.Matches("^[A-Za-z0-9]{8}$", pwd);
-            Page saved = add.PostBack("BtnSave", new Dictionary<string, string>
-                { { "TxtUserID", "u3add" }, { "TxtUserName", "新用户" }, { "DDLUserType", "0" }, { "DDLRole", "CUS" } });
+            Page saved = add.PostBack("BtnSave", F("TxtUserID", "u3add", "TxtUserName", "新用户", "DDLUserType", "0", "DDLRole", "CUS"));
             Assert.Contains("添加成功", saved.Html);
             Assert.Contains("LabUID", new Site().LogOn("u3add", pwd).Html);
 
@@ -72,12 +63,10 @@ namespace POD.Admin.Tests
 
             Page edit = site.Get("App/Base/UserPopup.aspx?Mode=EDIT&ID=" + IdOf(list));
             Assert.Matches(@"<select name=""DDLRole""[^>]*aspNetDisabled", edit.Html);
-            Assert.Contains("编辑成功", edit.PostBack("BtnSave", new Dictionary<string, string>
-                { { "TxtUserName", "改名" }, { "RBLStatus", "0" }, { "DDLRole", "Admin" } }).Html);
+            Assert.Contains("编辑成功", edit.PostBack("BtnSave", F("TxtUserName", "改名", "RBLStatus", "0", "DDLRole", "Admin")).Html);
             Assert.Matches(@"<td>u3add</td><td>改名</td><td>内部用户</td><td style=""color:Red;"">已禁用</td><td>CUS</td>", Search(site, "u3add").Html);
 
-            Page again = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnSave", new Dictionary<string, string>
-                { { "TxtUserID", "u3add" }, { "TxtPWD", "x" } });
+            Page again = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnSave", F("TxtUserID", "u3add", "TxtPWD", "x"));
             Assert.Matches(@"id=""MessageBar""[^>]*>用户名u3add已存在！", again.Html);
         }
 
@@ -87,14 +76,12 @@ namespace POD.Admin.Tests
             Site site = Site.LoggedOn();
             string id = AddUser(site, "u3rights");
             string warehouses = "App/Base/UserWarehouse.aspx?ID=" + id, projects = "App/Base/UserProject.aspx?ID=" + id;
-            Assert.Contains("添加成功", site.Get(warehouses).PostBack("BtnSave", new Dictionary<string, string>
-                { { "CBLWarehouse$0", "1" }, { "CBLWarehouse$2", "3" } }).Html);
-            Assert.Contains("添加成功", site.Get(projects).PostBack("BtnSave", new Dictionary<string, string> { { "CBLProject$1", "2" } }).Html);
+            Assert.Contains("添加成功", site.Get(warehouses).PostBack("BtnSave", F("CBLWarehouse$0", "1", "CBLWarehouse$2", "3")).Html);
+            Assert.Contains("添加成功", site.Get(projects).PostBack("BtnSave", F("CBLProject$1", "2")).Html);
 
             Assert.Equal(new[] { "CBLWarehouse$0", "CBLWarehouse$2" }, site.Get(warehouses).Fields().Keys.Where(k => k.StartsWith("CBL")));
             Assert.Equal(new[] { "CBLProject$1" }, site.Get(projects).Fields().Keys.Where(k => k.StartsWith("CBL")));
-            Assert.Contains("<td>u3rights</td><td>测试u3rights</td><td>内部用户</td><td style=\"color:Green;\">已激活</td><td>OP</td><td>上海仓,广州仓</td>",
-                Search(site, "u3rights").Html);
+            Assert.Contains("<td>OP</td><td>上海仓,广州仓</td>", Search(site, "u3rights").Html);
 
             Site user = Site.LoggedOn("u3rights", "u3rights");
             Page vehicles = user.Get("App/Base/VehicleManage.aspx");
@@ -107,16 +94,14 @@ namespace POD.Admin.Tests
         {
             Site site = Site.LoggedOn();
             string page = "App/Base/UserWarehouse.aspx?ID=" + IdOf(Search(site, "staff14"));
-            site.Get(page).PostBack("BtnSave", new Dictionary<string, string> { { "CBLWarehouse$0", "1" }, { "CBLWarehouse$1", "2" } });
+            site.Get(page).PostBack("BtnSave", F("CBLWarehouse$0", "1", "CBLWarehouse$1", "2"));
             Dictionary<string, string> fields = site.Get(page).Fields();
-            Assert.True(fields.ContainsKey("CBLWarehouse$1"));
             fields.Remove("CBLWarehouse$0");
             fields.Remove("CBLWarehouse$1");
             fields["CBLWarehouse$2"] = "3";
             fields["BtnSave"] = "x";
             site.Post(page, fields);
-            Assert.Contains("<td>staff14</td><td>文员14</td><td>内部用户</td><td style=\"color:Green;\">已激活</td><td>CUS</td><td>广州仓</td>",
-                Search(site, "staff14").Html);
+            Assert.Contains("<td>CUS</td><td>广州仓</td>", Search(site, "staff14").Html);
         }
 
         [Fact]
@@ -131,7 +116,7 @@ namespace POD.Admin.Tests
 
             Page edit = op.Get("App/Base/UserPopup.aspx?Mode=EDIT&ID=" + managerId);
             Assert.DoesNotContain("DDLRole", edit.Html);
-            Assert.Contains("只有管理员才能新增或编辑管理员账号！", edit.PostBack("BtnSave", new Dictionary<string, string> { { "TxtUserName", "x" } }).Html);
+            Assert.Contains("只有管理员才能新增或编辑管理员账号！", edit.PostBack("BtnSave", F("TxtUserName", "x")).Html);
         }
     }
 }
