@@ -191,6 +191,7 @@ namespace POD.Admin.App.Base
                 //获得专资送的订单 
                 LorviVexApp lorviVexApp = new LorviVexApp();
                 string guid = Guid.NewGuid().ToString().Replace("-","");
+                this.HidUUID.Value = guid;
                 DataTable dt = lorviVexApp.GetNeedLoadLorviVexOrders(GetCurrentID(), Warehouse, Project, OrderNo, ShipToAddress, ShipToAttentionto, BeginDate,
                     EndDate, guid, Carrier);
                 if (dt != null && dt.Rows.Count > 0)

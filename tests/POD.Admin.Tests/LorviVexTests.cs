@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Npgsql;
+using Xunit;
+
+namespace POD.Admin.Tests
+{
+    public class LorviVexTests
+    {
+        private static readonly string Today = DateTime.Now.ToString("yyyy-MM-dd");
+
+        private static Page Search(Site site, Dictionary<string, string> filters)
+        {
+            Dictionary<string, string> fields = new Dictionary<string, string> { { "TxtBeginDate", DateTime.Now.AddDays(-3).ToString("yyyy-MM-dd") }, { "TxtEndDate", Today } };
+            foreach (var f in filters) fields[f.Key] = f.Value;
+            return site.Get("App/Base/OrderLoadLorviVex.aspx").PostBack("BtnSearch", fields);
+        }
+
+        private static Page Load(Site site, Page found, string ids, string driver, string vehicle)
+        {
+            return site.Post("App/Base/Ajax/LoadOrderLorviVexAjax.aspx", new Dictionary<string, string> {
+                { "orderid", ids }, { "userid", driver }, { "uuid", found.Fields()["HidUUID"] }, { "linceid", vehicle } });
+        }
+
+        /// <summary>
+        /// What the LorviVex stand-in received for a source order: driver, driver name, vehicle.
+        /// </summary>
+        private static List<string> Received(string sourceOrder)
+        {
+            List<string> rows = new List<string>();
+            using (NpgsqlConnection conn = new NpgsqlConnection("Host=127.0.0.1;Username=pod;Password=pod;Database="
+                + (Environment.GetEnvironmentVariable("POD_DB") ?? "pod")))
+            {
+                conn.Open();
+                NpgsqlCommand cmd = new NpgsqlCommand("select shipmentid, driverno, drivername, licensenum, loadtime from lorvivex.loadinfo where sourceorder = @s", conn);
+                cmd.Parameters.AddWithValue("s", sourceOrder);
+                using (NpgsqlDataReader r = cmd.ExecuteReader())
+                    while (r.Read())
+                        rows.Add(r.GetString(0) + "|" + r.GetString(1) + "|" + r.GetString(2) + "|" + r.GetString(3) + "|" + (r.IsDBNull(4) ? "" : "time"));
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void LoadingTwoLorviVexOrdersAssignsDriverAndVehicleAndPostsThemToLorviVex()
+        {
+            Site site = Site.LoggedOn();
+            Page found = Search(site, new Dictionary<string, string> { { "DDLWarehouse", "WH01" }, { "DDLProject", "PJ01" },
+                { "TxtCarrier", "安能" }, { "TxtShipToAddress", "上海" }, { "TxtShipToAttentionto", "" }, { "TxtBeginDate", Today } });
+            Assert.NotNull(OrderTests.Row(found, "LV271001"));
+            Assert.NotNull(OrderTests.Row(found, "LV271002"));
+            Assert.Equal(2, OrderTests.GridRows(found));
+            Assert.Contains("<option value=\"沪AL1001\">", found.Html);
+
+            Assert.Equal("{\"result\": \"success\",\"info\":\"OK\"}", Load(site, found, "LV271001,LV271002,", "driver01", "沪AL1001").Html);
+            Page refreshed = found.PostBack("HidBtnRefresh");
+            Assert.Equal(0, OrderTests.GridRows(refreshed));
+            Assert.Contains("没有符合条件的信息", refreshed.Html);
+
+            string row = OrderTests.Row(OrderTests.QueryOrders(site, "SO371002"), "LV271002");
+            Assert.Contains("<td>SO371002</td>", row);
+            Assert.Contains("<td>driver01(张师傅)</td>", row);
+            Assert.Contains("<td>沪AL1001</td>", row);
+            Assert.Contains("未签收", row);
+            Assert.Equal(new List<string> { "LV271001|driver01|张师傅|沪AL1001|time" }, Received("SO371001"));
+            Assert.Equal(new List<string> { "LV271002|driver01|张师傅|沪AL1001|time" }, Received("SO371002"));
+        }
+
+        [Fact]
+        public void CancellingALoadedLorviVexOrderMakesItLoadableAgain()
+        {
+            Site site = Site.LoggedOn();
+            Page found = Search(site, new Dictionary<string, string> { { "TxtOrderNo", "LV271003" } });
+            Assert.Equal(1, OrderTests.GridRows(found));
+            Assert.Contains("\"success\"", Load(site, found, "LV271003,", "driver03", "京AL2001").Html);
+            Assert.Equal(0, OrderTests.GridRows(Search(site, new Dictionary<string, string> { { "TxtOrderNo", "LV271003" } })));
+            Assert.Contains("<td>京AL2001</td>", OrderTests.Row(OrderTests.QueryOrders(site, "LV271003"), "LV271003"));
+
+            Page answer = site.Post("App/Base/Ajax/LoadOrderLorviVexAjax.aspx", new Dictionary<string, string> { { "optype", "CancleLoad" }, { "orderid", "LV271003" } });
+            Assert.Equal("{\"result\": \"success\",\"info\":\"OK\"}", answer.Html);
+            Assert.NotNull(OrderTests.Row(Search(site, new Dictionary<string, string> { { "TxtOrderNo", "LV271003" } }), "LV271003"));
+            Assert.Equal("{\"result\": \"error\",\"info\":\"选中订单号为空\"}", site.Post("App/Base/Ajax/LoadOrderLorviVexAjax.aspx",
+                new Dictionary<string, string> { { "optype", "CancleLoad" }, { "orderid", "" } }).Html);
+        }
+
+        [Fact]
+        public void CarrierFilterAndRefreshReadTheSnapshotOfTheSearch()
+        {
+            Site site = Site.LoggedOn();
+            Page found = Search(site, new Dictionary<string, string> { { "TxtCarrier", "德邦" } });
+            int rows = OrderTests.GridRows(found);
+            Assert.True(rows > 0);
+            Assert.Equal(rows, Regex.Matches(found.Html, "<td>德邦物流</td>").Count);
+            Assert.DoesNotContain("顺丰速运", found.Html);
+            Assert.DoesNotContain("<td>WH03</td>", found.Html);
+            Assert.DoesNotContain("<td>PJ03</td>", found.Html);
+
+            // the refresh lists what that search found, whatever the filters say now
+            Page refreshed = found.PostBack("HidBtnRefresh", new Dictionary<string, string> { { "TxtCarrier", "顺丰" } });
+            Assert.Equal(rows, Regex.Matches(refreshed.Html, "<td>德邦物流</td>").Count);
+            Assert.Equal(found.Fields()["HidUUID"], refreshed.Fields()["HidUUID"]);
+            Page other = refreshed.PostBack("BtnSearch");
+            Assert.NotEqual(found.Fields()["HidUUID"], other.Fields()["HidUUID"]);
+            Assert.Contains("<td>顺丰速运</td>", other.Html);
+            Assert.DoesNotContain("<td>德邦物流</td>", other.Html);
+        }
+    }
+}
