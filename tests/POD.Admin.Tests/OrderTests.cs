@@ -123,7 +123,7 @@ namespace POD.Admin.Tests
         }
 
         [Fact]
-        public void SignedOrdersOfferNoActionsAndRefuseChangeAndCancel()
+        public void SignedOrdersOfferNoActionsAndRefuseChangeCancelAndReload()
         {
             Site site = Site.LoggedOn();
             string signed = Row(QueryOrders(site, "DM261012"), "DM261012");
@@ -140,6 +140,8 @@ namespace POD.Admin.Tests
                 new Dictionary<string, string> { { "shipmentid", "DM260010" }, { "poduser", "op" }, { "shiptophone", "1" } }).Html);
             Assert.Contains("\"error\"", site.Post("App/Base/Ajax/LoadOrderLorviVexAjax.aspx",
                 new Dictionary<string, string> { { "optype", "CancleLoad" }, { "orderid", "DM261012" } }).Html);
+            Assert.Equal("{\"result\": \"error\",\"info\":\"订单DM261012已装载！\"}", site.Post("App/Base/Ajax/OrderLoadAjax.aspx",
+                new Dictionary<string, string> { { "orderid", "DM261012," }, { "userid", "driver02" } }).Html);
             Assert.Contains("已签收", Row(QueryOrders(site, "DM261012"), "DM261012"));
         }
 

@@ -42,19 +42,21 @@ namespace POD.BLL
         }
 
         /// <summary>
-        /// 生成分配给司机的POD订单
+        /// 生成分配给司机的POD订单；订单已在POD中时抛出异常
         /// </summary>
         public void OrderLoad(OrderBaseInfo order)
         {
-            DbHelper.Execute(DbHelper.POD, "insert into orders (shipmentid, sourceorder, warehouse, project, shiptoname, shiptoaddress, attentionto,"
+            int n = DbHelper.Execute(DbHelper.POD, "insert into orders (shipmentid, sourceorder, warehouse, project, shiptoname, shiptoaddress, attentionto,"
                 + " attentionto_phone, driver_no, driver_name, licensenum, islorvivexorder, shipment_status, loading_time, delhour, arrive_time)"
                 + " values (@id, @source, @warehouse, @project, @name, @address, @attention, @phone, @driverno, @drivername, @license, @lorvivex,"
-                + " @status, @loading::timestamp, @delhour, @arrive::timestamp)",
+                + " @status, @loading::timestamp, @delhour, @arrive::timestamp) on conflict (shipmentid) do nothing",
                 "id", order.ShipmentID, "source", order.SourceOrder ?? "", "warehouse", order.Warehouse, "project", order.Project,
                 "name", order.ShipToName ?? "", "address", order.ShipToAddress ?? "", "attention", order.AttentionTo ?? "",
                 "phone", order.AttentionToPhone ?? "", "driverno", order.DriverNo, "drivername", order.DriverName ?? "",
                 "license", order.LicenseNum ?? "", "lorvivex", order.IsLorviVexOrder ?? "0", "status", int.Parse(order.ShipmentStatus ?? "0"),
                 "loading", DbHelper.Date(order.LoadingTime), "delhour", order.DelHour ?? "", "arrive", DbHelper.Date(order.ArriveTime));
+            if (n < 1)
+                throw new Exception("订单" + order.ShipmentID + "已装载！");
         }
 
         public DataTable GetOrders(int adminId, string orderNo, string warehouse, string project, string podUserId, string status, string beginDate, string endDate, int pagesize, int pageindex, out int pagecount, out int counts)
