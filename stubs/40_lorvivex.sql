@@ -48,7 +48,3 @@ insert into lorvivex.orders (shipmentid, sourceorder, carrier, warehouse, projec
     ('LV271002', 'SO371002', '安能物流', 'WH01', 'PJ01', '宝山商场', '上海市宝山区牡丹江路2号', '陈女士', '13700001002', current_date + time '16:00', '12H', current_date + time '16:00' + interval '12 hours', current_date + time '09:05'),
     ('LV271003', 'SO371003', '百世快运', 'WH02', 'PJ02', '海淀书城', '北京市海淀区学院路3号', '褚先生', '13700001003', current_date + time '16:00', '1D', current_date + time '16:00' + interval '1 day', current_date + time '09:10');
 
--- 装载LorviVex订单时选用的车辆
-insert into vehicles (licensenum, warehouseid)
-select v.licensenum, w.id from (values ('沪AL1001', 'WH01'), ('沪AL1002', 'WH01'), ('京AL2001', 'WH02'), ('粤AL3001', 'WH03')) v(licensenum, warehouse)
-join warehouses w on w.warehouse = v.warehouse;

@@ -51,9 +51,9 @@ namespace POD.Admin.Tests
             Assert.NotNull(OrderTests.Row(found, "LV271001"));
             Assert.NotNull(OrderTests.Row(found, "LV271002"));
             Assert.Equal(2, OrderTests.GridRows(found));
-            Assert.Contains("<option value=\"沪AL1001\">", found.Html);
+            Assert.Contains("<option value=\"沪A001\">", found.Html);
 
-            Assert.Equal("{\"result\": \"success\",\"info\":\"OK\"}", Load(site, found, "LV271001,LV271002,", "driver01", "沪AL1001").Html);
+            Assert.Equal("{\"result\": \"success\",\"info\":\"OK\"}", Load(site, found, "LV271001,LV271002,", "driver01", "沪A001").Html);
             Page refreshed = found.PostBack("HidBtnRefresh");
             Assert.Equal(0, OrderTests.GridRows(refreshed));
             Assert.Contains("没有符合条件的信息", refreshed.Html);
@@ -61,10 +61,10 @@ namespace POD.Admin.Tests
             string row = OrderTests.Row(OrderTests.QueryOrders(site, "SO371002"), "LV271002");
             Assert.Contains("<td>SO371002</td>", row);
             Assert.Contains("<td>driver01(张师傅)</td>", row);
-            Assert.Contains("<td>沪AL1001</td>", row);
+            Assert.Contains("<td>沪A001</td>", row);
             Assert.Contains("未签收", row);
-            Assert.Equal(new List<string> { "LV271001|driver01|张师傅|沪AL1001|time" }, Received("SO371001"));
-            Assert.Equal(new List<string> { "LV271002|driver01|张师傅|沪AL1001|time" }, Received("SO371002"));
+            Assert.Equal(new List<string> { "LV271001|driver01|张师傅|沪A001|time" }, Received("SO371001"));
+            Assert.Equal(new List<string> { "LV271002|driver01|张师傅|沪A001|time" }, Received("SO371002"));
         }
 
         [Fact]

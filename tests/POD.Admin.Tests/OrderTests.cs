@@ -22,7 +22,7 @@ namespace POD.Admin.Tests
 
         public static int GridRows(Page page)
         {
-            return Regex.Matches(page.Html, @"<tr\b(?:(?!</tr>).)*?<td>(DM|LV)\d+</td>", RegexOptions.Singleline).Count;
+            return Regex.Matches(page.Html, @"<tr\b(?:(?!</tr>).)*?<td>[A-Z]{2}\d+</td>", RegexOptions.Singleline).Count;
         }
 
         public static Page SearchDM(Site site, Dictionary<string, string> filters)
