@@ -52,6 +52,15 @@ namespace POD.Admin.App.UI
         }
 
         public const string CONSTR_TIMEOUTWARING = "由于您长时间没有操作，登录信息已丢失，请重新登录后操作！";
+
+        /// <summary>
+        /// Response.End()之后不再输出页面：Mono下被catch捕获的中止有时未及时重新抛出，页面会接着输出到导出文件之后
+        /// </summary>
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if ((System.Threading.Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) == 0)
+                base.Render(writer);
+        }
        
         /// <summary>
         /// 记录日志文本
