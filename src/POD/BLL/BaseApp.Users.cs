@@ -61,20 +61,24 @@ namespace POD.BLL
         {
             return DbHelper.Query(DbHelper.POD, "select id, warehouse, warehousename from warehouses order by warehouse");
         }
+
         public DataTable GetProjects()
         {
             return DbHelper.Query(DbHelper.POD, "select id, project, projectname from projects order by project");
         }
+
         public DataTable GetUserWarehouses(int userId)
         {
             return DbHelper.Query(DbHelper.POD, "select w.id as warehouseid, w.warehouse, w.warehousename from user_warehouses uw"
                 + " join warehouses w on w.id = uw.warehouseid where uw.userid = @userid order by w.warehouse", "userid", userId);
         }
+
         public DataTable GetUserProjects(int userId)
         {
             return DbHelper.Query(DbHelper.POD, "select p.id as projectid, p.project, p.projectname from user_projects up"
                 + " join projects p on p.id = up.projectid where up.userid = @userid order by p.project", "userid", userId);
         }
+
         /// <summary>
         /// 以所选仓库替换用户的仓库权限
         /// </summary>
