@@ -6,13 +6,6 @@ namespace POD.Admin.Tests
 {
     public class AccountTests
     {
-        private static Dictionary<string, string> F(params string[] pairs)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2) d[pairs[i]] = pairs[i + 1];
-            return d;
-        }
-
         [Fact]
         public void LogOnRefusesWrongPasswordAndDisabledUser()
         {
@@ -29,7 +22,7 @@ namespace POD.Admin.Tests
             Assert.DoesNotContain("LabUID", expired.Html);
 
             Page change = site.Get("App/Admin/ChangePassword.aspx");
-            Dictionary<string, string> fields = F("TxtUserName", "admin", "TxtPassword", "bad", "TxtNewPassword", "admin2", "TxtConfirmNewPass", "admin2");
+            Dictionary<string, string> fields = Site.F("TxtUserName", "admin", "TxtPassword", "bad", "TxtNewPassword", "admin2", "TxtConfirmNewPass", "admin2");
             Assert.Contains("用户名或原密码错误！", change.PostBack("BtnConfirm", fields).Html);
             fields["TxtPassword"] = "admin";
             Assert.Contains("修改成功！去登录", change.PostBack("BtnConfirm", fields).Html);
@@ -74,11 +67,11 @@ namespace POD.Admin.Tests
         {
             Site site = Site.LoggedOn("cus", "cus");
             Page popup = site.Get("App/Admin/ChangePasswordPopup.aspx");
-            Assert.Contains("用户名或原密码错误！", popup.PostBack("BtnSave", F("TxtOldPass", "bad", "TxtNewPass", "cus2", "TxtConfirmNewpass", "cus2")).Html);
-            Assert.Contains("密码修改成功", popup.PostBack("BtnSave", F("TxtOldPass", "cus", "TxtNewPass", "cus2", "TxtConfirmNewpass", "cus2")).Html);
+            Assert.Contains("用户名或原密码错误！", popup.PostBack("BtnSave", Site.F("TxtOldPass", "bad", "TxtNewPass", "cus2", "TxtConfirmNewpass", "cus2")).Html);
+            Assert.Contains("密码修改成功", popup.PostBack("BtnSave", Site.F("TxtOldPass", "cus", "TxtNewPass", "cus2", "TxtConfirmNewpass", "cus2")).Html);
 
             Site again = Site.LoggedOn("cus", "cus2");
-            again.Get("App/Admin/ChangePasswordPopup.aspx").PostBack("BtnSave", F("TxtOldPass", "cus2", "TxtNewPass", "cus", "TxtConfirmNewpass", "cus"));
+            again.Get("App/Admin/ChangePasswordPopup.aspx").PostBack("BtnSave", Site.F("TxtOldPass", "cus2", "TxtNewPass", "cus", "TxtConfirmNewpass", "cus"));
             Site.LoggedOn("cus", "cus");
         }
 
@@ -94,7 +87,7 @@ namespace POD.Admin.Tests
             Assert.Contains("重置密码成功", generated.PostBack("BtnSave").Html);
 
             Assert.Contains("<span id=\"LabUID\">driver03</span>", new Site().LogOn("driver03", pwd).Html);
-            page.PostBack("BtnSave", F("TxtNewPass", "driver03"));
+            page.PostBack("BtnSave", Site.F("TxtNewPass", "driver03"));
         }
 
         [Fact]
@@ -102,7 +95,7 @@ namespace POD.Admin.Tests
         {
             Site site = new Site();
             Assert.Contains("请求已被终止", site.Get("App/Admin/Logon.aspx?id=1'%20or%20'1'='1").Html);
-            Assert.Contains("请求已被终止", site.Get("App/Admin/Logon.aspx").PostBack("BtnConfirm", F("TxtUserName", "x'; drop table users--", "TxtPassword", "x")).Html);
+            Assert.Contains("请求已被终止", site.Get("App/Admin/Logon.aspx").PostBack("BtnConfirm", Site.F("TxtUserName", "x'; drop table users--", "TxtPassword", "x")).Html);
             Assert.Contains("TxtUserName", site.Get("App/Admin/Logon.aspx?type=update&orderid=12,13,&begin=2026-12-01").Html);
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using Npgsql;
 using Xunit;
 
 namespace POD.Admin.Tests
@@ -26,20 +25,10 @@ namespace POD.Admin.Tests
         /// <summary>
         /// What the LorviVex stand-in received for a source order: driver, driver name, vehicle.
         /// </summary>
-        private static List<string> Received(string sourceOrder)
+        private static object Received(string sourceOrder)
         {
-            List<string> rows = new List<string>();
-            using (NpgsqlConnection conn = new NpgsqlConnection("Host=127.0.0.1;Username=pod;Password=pod;Database="
-                + (Environment.GetEnvironmentVariable("POD_DB") ?? "pod")))
-            {
-                conn.Open();
-                NpgsqlCommand cmd = new NpgsqlCommand("select shipmentid, driverno, drivername, licensenum, loadtime from lorvivex.loadinfo where sourceorder = @s", conn);
-                cmd.Parameters.AddWithValue("s", sourceOrder);
-                using (NpgsqlDataReader r = cmd.ExecuteReader())
-                    while (r.Read())
-                        rows.Add(r.GetString(0) + "|" + r.GetString(1) + "|" + r.GetString(2) + "|" + r.GetString(3) + "|" + (r.IsDBNull(4) ? "" : "time"));
-            }
-            return rows;
+            return Site.Db("select string_agg(shipmentid || '|' || driverno || '|' || drivername || '|' || licensenum || '|'"
+                + " || case when loadtime is null then '' else 'time' end, ',') from lorvivex.loadinfo where sourceorder = @id", sourceOrder);
         }
 
         [Fact]
@@ -63,8 +52,8 @@ namespace POD.Admin.Tests
             Assert.Contains("<td>driver01(张师傅)</td>", row);
             Assert.Contains("<td>沪A001</td>", row);
             Assert.Contains("未签收", row);
-            Assert.Equal(new List<string> { "LV271001|driver01|张师傅|沪A001|time" }, Received("SO371001"));
-            Assert.Equal(new List<string> { "LV271002|driver01|张师傅|沪A001|time" }, Received("SO371002"));
+            Assert.Equal("LV271001|driver01|张师傅|沪A001|time", Received("SO371001"));
+            Assert.Equal("LV271002|driver01|张师傅|沪A001|time", Received("SO371002"));
         }
 
         [Fact]

@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
-using Npgsql;
 using Xunit;
 
 namespace POD.Admin.Tests
@@ -41,30 +40,6 @@ namespace POD.Admin.Tests
         private static Page Search(Site site, string path, Dictionary<string, string> filters = null)
         {
             return site.Get(path).PostBack("BtnSearch", filters);
-        }
-
-        private static object Db(string sql, string id)
-        {
-            string db = Environment.GetEnvironmentVariable("POD_DB") ?? "pod";
-            using (NpgsqlConnection conn = new NpgsqlConnection("Host=127.0.0.1;Username=pod;Password=pod;Database=" + db))
-            using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
-            {
-                conn.Open();
-                cmd.Parameters.AddWithValue("id", id);
-                return cmd.ExecuteScalar();
-            }
-        }
-
-        /// <summary>Posts the page's form back as a click on button, with files in the file input.</summary>
-        private static Page Upload(Site site, Page page, string button, string input, params string[] nameAndText)
-        {
-            MultipartFormDataContent content = new MultipartFormDataContent();
-            foreach (KeyValuePair<string, string> f in page.Fields())
-                content.Add(new StringContent(f.Value), f.Key);
-            content.Add(new StringContent("x"), button);
-            for (int i = 0; i + 1 < nameAndText.Length; i += 2)
-                content.Add(new ByteArrayContent(Encoding.UTF8.GetBytes(nameAndText[i + 1])), input, nameAndText[i]);
-            return site.Post(page.Response.RequestMessage.RequestUri.PathAndQuery, content);
         }
 
         private static Page ViewPicOf(Site site, string shipmentId)
@@ -109,8 +84,8 @@ namespace POD.Admin.Tests
             Assert.Contains("SR0101", Ids(page));
             page = page.PostBack("HidBtnReject", new Dictionary<string, string> { { "HidShipmentID", "SR0101" } });
             Assert.DoesNotContain("SR0101", Ids(page));
-            Assert.Equal(0, Db("select shipment_status from orders where shipmentid = @id", "SR0101"));
-            Assert.Equal(0L, Db("select count(*) from signrecords where shipmentid = @id", "SR0101"));
+            Assert.Equal(0, Site.Db("select shipment_status from orders where shipmentid = @id", "SR0101"));
+            Assert.Equal(0L, Site.Db("select count(*) from signrecords where shipmentid = @id", "SR0101"));
         }
 
         [Fact]
@@ -134,9 +109,9 @@ namespace POD.Admin.Tests
             Dictionary<string, string> filter = new Dictionary<string, string> { { "TxtOrderNo", "SR0103" } };
             Assert.Contains("没有符合条件的信息！", Search(site, Unupdated, filter).Html);
             Assert.Equal("手动更新", Rows(Search(site, Updated, filter))["SR0103"][5]);
-            Assert.Equal(3, Db("select podstatus from dm.orders where shipmentid = @id", "SR0103"));
-            Assert.Equal("收货人103", Db("select signby from dm.orders where shipmentid = @id", "SR0103"));
-            Assert.Equal(true, Db("select signtime is not null and podupdatetime is not null from dm.orders where shipmentid = @id", "SR0103"));
+            Assert.Equal(3, Site.Db("select podstatus from dm.orders where shipmentid = @id", "SR0103"));
+            Assert.Equal("收货人103", Site.Db("select signby from dm.orders where shipmentid = @id", "SR0103"));
+            Assert.Equal(true, Site.Db("select signtime is not null and podupdatetime is not null from dm.orders where shipmentid = @id", "SR0103"));
         }
 
         [Fact]
@@ -145,7 +120,7 @@ namespace POD.Admin.Tests
             Page result = Site.LoggedOn().Post("App/Base/Ajax/UpdateToDMAjax.aspx", new Dictionary<string, string> { { "orderid", "SR0104" } });
             Assert.Contains("\"result\": \"error\"", result.Html);
             Assert.Contains("SR0104", result.Html);
-            Assert.Equal(0, Db("select updatetodm from orders where shipmentid = @id", "SR0104"));
+            Assert.Equal(0, Site.Db("select updatetodm from orders where shipmentid = @id", "SR0104"));
         }
 
         [Fact]
@@ -199,9 +174,9 @@ namespace POD.Admin.Tests
             Assert.Equal("image/jpeg", pic.Response.Content.Headers.ContentType.MediaType);
             Assert.Equal(new byte[] { 0xFF, 0xD8 }, pic.Body.Take(2));
 
-            Page done = Upload(site, view, "button2", "FileUpload1", "new.jpg", "new picture");
+            Page done = view.Upload("button2", "FileUpload1", "new.jpg", "new picture");
             Assert.Contains("图片上传成功", done.Html);
-            string file = (string)Db("select pod_file from orders where shipmentid = @id", "SR0105");
+            string file = (string)Site.Db("select pod_file from orders where shipmentid = @id", "SR0105");
             Assert.Matches(@"/PicFile/\d{4}/\d+/\d+/SR0105_\d+\.jpg$", file);
             src = HttpUtility.HtmlDecode(Regex.Match(done.Html, "<img[^>]*src=\"([^\"]*)\"").Groups[1].Value);
             Assert.Equal("new picture", site.Get("App/Base/" + src).Html);
@@ -213,10 +188,10 @@ namespace POD.Admin.Tests
         {
             Site site = Site.LoggedOn();
             Page view = ViewPicOf(site, "SR0001");
-            Assert.Contains("文件只能是 jpg、gif、png、bmp格式", Upload(site, view, "button2", "FileUpload1", "note.txt", "text").Html);
-            Assert.Contains("上传文件的大小应小于2M！", Upload(site, view, "button2", "FileUpload1", "big.jpg", new string('x', 2097153)).Html);
-            Assert.Contains("请选择上传图片", Upload(site, view, "button2", "FileUpload1").Html);
-            Assert.Equal("PicFile/2026/12/1/SR0001_pod.jpg", (string)Db("select pod_file from orders where shipmentid = @id", "SR0001"));
+            Assert.Contains("文件只能是 jpg、gif、png、bmp格式", view.Upload("button2", "FileUpload1", "note.txt", "text").Html);
+            Assert.Contains("上传文件的大小应小于2M！", view.Upload("button2", "FileUpload1", "big.jpg", new string('x', 2097153)).Html);
+            Assert.Contains("请选择上传图片", view.Upload("button2", "FileUpload1").Html);
+            Assert.Equal("PicFile/2026/12/1/SR0001_pod.jpg", (string)Site.Db("select pod_file from orders where shipmentid = @id", "SR0001"));
         }
 
         [Fact]
@@ -225,10 +200,10 @@ namespace POD.Admin.Tests
             Site site = Site.LoggedOn();
             Page page = site.Get("App/Base/UploadVoice.aspx");
             string a = "v" + Guid.NewGuid().ToString("N") + ".wav", b = "v" + Guid.NewGuid().ToString("N") + ".wav";
-            Assert.Contains("上传成功！", Upload(site, page, "BtnUpload", "MFVoice", a, "voice a", b, "voice b").Html);
+            Assert.Contains("上传成功！", page.Upload("BtnUpload", "MFVoice", a, "voice a", b, "voice b").Html);
             Assert.Equal("voice a", site.Get("Resources/Voices/" + a).Html);
             Assert.Equal("voice b", site.Get("Resources/Voices/" + b).Html);
-            Assert.Contains("请选择要上传的文件！", Upload(site, page, "BtnUpload", "MFVoice").Html);
+            Assert.Contains("请选择要上传的文件！", page.Upload("BtnUpload", "MFVoice").Html);
         }
 
         [Fact]
@@ -237,8 +212,8 @@ namespace POD.Admin.Tests
             Site site = new Site();
             Page page = site.Get("JqueryUploadDemo.aspx");
             string a = "d" + Guid.NewGuid().ToString("N") + ".wav", b = "d" + Guid.NewGuid().ToString("N") + ".wav", c = "d" + Guid.NewGuid().ToString("N") + ".wav";
-            Upload(site, page, "BtnUP", "InputFile1", a, "single");
-            Upload(site, page, "Button1", "MultiFile1", b, "multi b", c, "multi c");
+            page.Upload("BtnUP", "InputFile1", a, "single");
+            page.Upload("Button1", "MultiFile1", b, "multi b", c, "multi c");
             Assert.Equal("single", site.Get("Resources/Voices/" + a).Html);
             Assert.Equal("multi b", site.Get("Resources/Voices/" + b).Html);
             Assert.Equal("multi c", site.Get("Resources/Voices/" + c).Html);

@@ -105,13 +105,7 @@ namespace POD.Admin.Tests
 
         private static Page Upload(Site site, string fileName, byte[] content)
         {
-            Page page = site.Get(Import);
-            MultipartFormDataContent form = new MultipartFormDataContent();
-            foreach (KeyValuePair<string, string> f in page.Fields())
-                form.Add(new StringContent(f.Value), f.Key);
-            form.Add(new StringContent("上传"), "BtnUpload");
-            form.Add(new ByteArrayContent(content), "FUExcel", fileName);
-            return site.Post(Import, form);
+            return site.Get(Import).Upload("BtnUpload", "FUExcel", fileName, content);
         }
 
         private static string AjaxPost(Site site, string type, string userId, string fileName)

@@ -6,6 +6,7 @@ using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using Npgsql;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -55,6 +56,31 @@ namespace POD.Admin.Tests
         public Page LogOn(string userId, string pwd)
         {
             return Get("App/Admin/Logon.aspx").PostBack("BtnConfirm", new Dictionary<string, string> { { "TxtUserName", userId }, { "TxtPassword", pwd } });
+        }
+
+        /// <summary>
+        /// Form fields from name, value pairs.
+        /// </summary>
+        public static Dictionary<string, string> F(params string[] pairs)
+        {
+            Dictionary<string, string> d = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < pairs.Length; i += 2) d[pairs[i]] = pairs[i + 1];
+            return d;
+        }
+
+        /// <summary>
+        /// One value read straight from the site's database (POD_DB, default pod), with @id given.
+        /// </summary>
+        public static object Db(string sql, string id)
+        {
+            string db = Environment.GetEnvironmentVariable("POD_DB") ?? "pod";
+            using (NpgsqlConnection conn = new NpgsqlConnection("Host=127.0.0.1;Username=pod;Password=pod;Database=" + db))
+            using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
+            {
+                conn.Open();
+                cmd.Parameters.AddWithValue("id", id);
+                return cmd.ExecuteScalar();
+            }
         }
 
         public static Site LoggedOn(string userId = "manager", string pwd = "manager")
@@ -136,6 +162,21 @@ namespace POD.Admin.Tests
                 fields["__EVENTARGUMENT"] = argument;
             }
             return site.Post(Response.RequestMessage.RequestUri.PathAndQuery, fields);
+        }
+
+        /// <summary>
+        /// Posts the form back as a click on the button, with files (name, then text or bytes) in the file input.
+        /// </summary>
+        public Page Upload(string button, string input, params object[] nameAndContent)
+        {
+            MultipartFormDataContent content = new MultipartFormDataContent();
+            foreach (KeyValuePair<string, string> f in Fields())
+                content.Add(new StringContent(f.Value), f.Key);
+            content.Add(new StringContent("x"), ButtonName(button) ?? button);
+            for (int i = 0; i + 1 < nameAndContent.Length; i += 2)
+                content.Add(new ByteArrayContent(nameAndContent[i + 1] as byte[] ?? Encoding.UTF8.GetBytes((string)nameAndContent[i + 1])),
+                    input, (string)nameAndContent[i]);
+            return site.Post(Response.RequestMessage.RequestUri.PathAndQuery, content);
         }
 
         private string ButtonName(string id)

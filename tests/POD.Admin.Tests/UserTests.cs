@@ -7,12 +7,11 @@ namespace POD.Admin.Tests
 {
     public class UserTests
     {
-        private static Dictionary<string, string> F(params string[] kv) { return VehicleTests.F(kv); }
         private const string Manage = "App/Base/UserManage.aspx";
 
         private static Page Search(Site site, string userId, string type = "", string warehouse = "")
         {
-            return site.Get(Manage).PostBack("BtnSearch", F("TxtUserID", userId, "DDLUserType", type, "DDLWarehouse", warehouse));
+            return site.Get(Manage).PostBack("BtnSearch", Site.F("TxtUserID", userId, "DDLUserType", type, "DDLWarehouse", warehouse));
         }
 
         private static List<string> UserIds(Page page) { return VehicleTests.FirstCells(page, "GVUser"); }
@@ -22,7 +21,7 @@ namespace POD.Admin.Tests
         // adds a user whose password is its user id; returns its ID
         private static string AddUser(Site site, string userId)
         {
-            Page saved = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnSave", F("TxtUserID", userId, "TxtPWD", userId, "TxtUserName", "测试" + userId));
+            Page saved = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnSave", Site.F("TxtUserID", userId, "TxtPWD", userId, "TxtUserName", "测试" + userId));
             Assert.Contains("添加成功", saved.Html);
             return IdOf(Search(site, userId));
         }
@@ -42,7 +41,7 @@ namespace POD.Admin.Tests
             Assert.Equal(new[] { "manager", "driver03" }, UserIds(Search(site, "", "", "WH02")));
 
             string id = AddUser(site, "u3remove");
-            Page removed = site.Get(Manage).PostBack("HidBtnRemove", F("HidUserID", id));
+            Page removed = site.Get(Manage).PostBack("HidBtnRemove", Site.F("HidUserID", id));
             Assert.Contains("删除成功", removed.Html);
             Assert.Contains("没有符合条件的信息", Search(site, "u3remove").Html);
         }
@@ -54,7 +53,7 @@ namespace POD.Admin.Tests
             Page add = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnGeneratePWD");
             string pwd = add.Fields()["TxtPWD"];
             Assert.Matches("^[A-Za-z0-9]{8}$", pwd);
-            Page saved = add.PostBack("BtnSave", F("TxtUserID", "u3add", "TxtUserName", "新用户", "DDLUserType", "0", "DDLRole", "CUS"));
+            Page saved = add.PostBack("BtnSave", Site.F("TxtUserID", "u3add", "TxtUserName", "新用户", "DDLUserType", "0", "DDLRole", "CUS"));
             Assert.Contains("添加成功", saved.Html);
             Assert.Contains("LabUID", new Site().LogOn("u3add", pwd).Html);
 
@@ -63,10 +62,10 @@ namespace POD.Admin.Tests
 
             Page edit = site.Get("App/Base/UserPopup.aspx?Mode=EDIT&ID=" + IdOf(list));
             Assert.Matches(@"<select name=""DDLRole""[^>]*aspNetDisabled", edit.Html);
-            Assert.Contains("编辑成功", edit.PostBack("BtnSave", F("TxtUserName", "改名", "RBLStatus", "0", "DDLRole", "Admin")).Html);
+            Assert.Contains("编辑成功", edit.PostBack("BtnSave", Site.F("TxtUserName", "改名", "RBLStatus", "0", "DDLRole", "Admin")).Html);
             Assert.Matches(@"<td>u3add</td><td>改名</td><td>内部用户</td><td style=""color:Red;"">已禁用</td><td>CUS</td>", Search(site, "u3add").Html);
 
-            Page again = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnSave", F("TxtUserID", "u3add", "TxtPWD", "x"));
+            Page again = site.Get("App/Base/UserPopup.aspx?Mode=ADD").PostBack("BtnSave", Site.F("TxtUserID", "u3add", "TxtPWD", "x"));
             Assert.Matches(@"id=""MessageBar""[^>]*>用户名u3add已存在！", again.Html);
         }
 
@@ -76,8 +75,8 @@ namespace POD.Admin.Tests
             Site site = Site.LoggedOn();
             string id = AddUser(site, "u3rights");
             string warehouses = "App/Base/UserWarehouse.aspx?ID=" + id, projects = "App/Base/UserProject.aspx?ID=" + id;
-            Assert.Contains("添加成功", site.Get(warehouses).PostBack("BtnSave", F("CBLWarehouse$0", "1", "CBLWarehouse$2", "3")).Html);
-            Assert.Contains("添加成功", site.Get(projects).PostBack("BtnSave", F("CBLProject$1", "2")).Html);
+            Assert.Contains("添加成功", site.Get(warehouses).PostBack("BtnSave", Site.F("CBLWarehouse$0", "1", "CBLWarehouse$2", "3")).Html);
+            Assert.Contains("添加成功", site.Get(projects).PostBack("BtnSave", Site.F("CBLProject$1", "2")).Html);
 
             Assert.Equal(new[] { "CBLWarehouse$0", "CBLWarehouse$2" }, site.Get(warehouses).Fields().Keys.Where(k => k.StartsWith("CBL")));
             Assert.Equal(new[] { "CBLProject$1" }, site.Get(projects).Fields().Keys.Where(k => k.StartsWith("CBL")));
@@ -94,7 +93,7 @@ namespace POD.Admin.Tests
         {
             Site site = Site.LoggedOn();
             string page = "App/Base/UserWarehouse.aspx?ID=" + IdOf(Search(site, "staff14"));
-            site.Get(page).PostBack("BtnSave", F("CBLWarehouse$0", "1", "CBLWarehouse$1", "2"));
+            site.Get(page).PostBack("BtnSave", Site.F("CBLWarehouse$0", "1", "CBLWarehouse$1", "2"));
             Dictionary<string, string> fields = site.Get(page).Fields();
             fields.Remove("CBLWarehouse$0");
             fields.Remove("CBLWarehouse$1");
@@ -116,7 +115,7 @@ namespace POD.Admin.Tests
 
             Page edit = op.Get("App/Base/UserPopup.aspx?Mode=EDIT&ID=" + managerId);
             Assert.DoesNotContain("DDLRole", edit.Html);
-            Assert.Contains("只有管理员才能新增或编辑管理员账号！", edit.PostBack("BtnSave", F("TxtUserName", "x")).Html);
+            Assert.Contains("只有管理员才能新增或编辑管理员账号！", edit.PostBack("BtnSave", Site.F("TxtUserName", "x")).Html);
         }
     }
 }

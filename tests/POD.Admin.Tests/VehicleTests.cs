@@ -9,13 +9,6 @@ namespace POD.Admin.Tests
 {
     public class VehicleTests
     {
-        internal static Dictionary<string, string> F(params string[] kv)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         internal static List<string> FirstCells(Page page, string grid)
         {
             string table = Regex.Match(page.Html, "<table[^>]*id=\"" + grid + "\".*?</table>", RegexOptions.Singleline).Value;
@@ -24,7 +17,7 @@ namespace POD.Admin.Tests
 
         private static Page SearchVehicles(Site site, string warehouse, string license)
         {
-            return site.Get("App/Base/VehicleManage.aspx").PostBack("BtnSearch", F("DDLWarehouse", warehouse, "TxtVehicleID", license));
+            return site.Get("App/Base/VehicleManage.aspx").PostBack("BtnSearch", Site.F("DDLWarehouse", warehouse, "TxtVehicleID", license));
         }
 
         private static string Option(Page page, string text)
@@ -51,7 +44,7 @@ namespace POD.Admin.Tests
             Site site = Site.LoggedOn();
             Page add = site.Get("App/Base/VehicleToPopup.aspx?Mode=ADD");
             Assert.DoesNotContain("广州仓", add.Html);
-            Assert.Contains("添加成功", add.PostBack("btnSave", F("TxtLinceNum", "测A401", "DDLWarehouse", Option(add, "北京仓"))).Html);
+            Assert.Contains("添加成功", add.PostBack("btnSave", Site.F("TxtLinceNum", "测A401", "DDLWarehouse", Option(add, "北京仓"))).Html);
 
             Page list = SearchVehicles(site, "", "测A4");
             Assert.Contains("<td>测A401</td><td>北京仓</td>", list.Html);
@@ -59,17 +52,17 @@ namespace POD.Admin.Tests
             Page edit = site.Get("App/Base/" + link);
             Assert.Equal("测A401", edit.Fields()["TxtLinceNum"]);
             Assert.Equal(Option(edit, "北京仓"), edit.Fields()["DDLWarehouse"]);
-            Assert.Contains("编辑成功", edit.PostBack("btnSave", F("TxtLinceNum", "测A402", "DDLWarehouse", Option(edit, "上海仓"))).Html);
+            Assert.Contains("编辑成功", edit.PostBack("btnSave", Site.F("TxtLinceNum", "测A402", "DDLWarehouse", Option(edit, "上海仓"))).Html);
             Assert.Equal(new[] { "测A402" }, FirstCells(list = SearchVehicles(site, "WH01", "测A4"), "GVehicle"));
 
             string id = Regex.Match(list.Html, @"removeVehicle\((\d+)\)").Groups[1].Value;
-            Assert.Contains("删除成功", list.PostBack("HidBtnRemove", F("HidVehToID", id)).Html);
+            Assert.Contains("删除成功", list.PostBack("HidBtnRemove", Site.F("HidVehToID", id)).Html);
             Assert.Contains("没有符合条件的信息！", SearchVehicles(site, "", "测A4").Html);
         }
 
         private static Page SearchVTDR(Site site, string user, string license, string begin, string end, string button = "BtnSearch")
         {
-            return site.Get("App/Base/VTDRManager.aspx").PostBack(button, F("TxtUserID", user, "TxtLicenseNumber", license, "TxtBeginDate", begin, "TxtEndDate", end));
+            return site.Get("App/Base/VTDRManager.aspx").PostBack(button, Site.F("TxtUserID", user, "TxtLicenseNumber", license, "TxtBeginDate", begin, "TxtEndDate", end));
         }
 
         [Fact]
@@ -110,7 +103,7 @@ namespace POD.Admin.Tests
 
         private static Page SearchLoads(Site site, string loadNo, string driver, string status, string begin, string end)
         {
-            return site.Get("App/Base/QueryShipLoad.aspx").PostBack("BtnSearch", F("TxtLoadNo", loadNo, "TxtDriverNo", driver, "DDLStatus", status, "TxtBeginDate", begin, "TxtEndDate", end));
+            return site.Get("App/Base/QueryShipLoad.aspx").PostBack("BtnSearch", Site.F("TxtLoadNo", loadNo, "TxtDriverNo", driver, "DDLStatus", status, "TxtBeginDate", begin, "TxtEndDate", end));
         }
 
         [Fact]
