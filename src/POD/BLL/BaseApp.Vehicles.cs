@@ -49,6 +49,7 @@ namespace POD.BLL
                 + " and v.warehouseid in (select warehouseid from user_warehouses where userid = @adminid) order by v.licensenum",
                 "warehouse", warehouse ?? "", "adminid", adminId);
         }
+
         /// <summary>
         /// 行车记录：账号、车牌号模糊匹配，记录日期含起止两天，日期为空时不限
         /// </summary>
@@ -72,6 +73,5 @@ namespace POD.BLL
                 "loadtime desc, id", pagesize, pageindex, out pagecount, out counts,
                 "loadno", loadNo ?? "", "driverno", driverNo ?? "", "status", status ?? "", "begin", DbHelper.Date(beginDate), "end", DbHelper.Date(endDate));
         }
-
     }
 }
