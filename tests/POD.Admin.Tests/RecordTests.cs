@@ -84,6 +84,7 @@ namespace POD.Admin.Tests
             Assert.Contains("SR0101", Ids(page));
             page = page.PostBack("HidBtnReject", new Dictionary<string, string> { { "HidShipmentID", "SR0101" } });
             Assert.DoesNotContain("SR0101", Ids(page));
+            Assert.Contains("操作成功！", page.Html);
             Assert.Equal(0, Site.Db("select shipment_status from orders where shipmentid = @id", "SR0101"));
             Assert.Equal(0L, Site.Db("select count(*) from signrecords where shipmentid = @id", "SR0101"));
         }

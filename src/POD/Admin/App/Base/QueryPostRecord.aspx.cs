@@ -231,8 +231,8 @@ namespace POD.Admin.App.Base
                 BaseApp oBaseApp = new BaseApp();
                 oBaseApp.Reject(strShipID);
 
-                SetMessage(this.MessageBar, "操作成功！", MessageType.Info);
                 BindGVPostRecord();
+                SetMessage(this.MessageBar, "操作成功！", MessageType.Info);
             }
             catch (Exception ex)
             {
