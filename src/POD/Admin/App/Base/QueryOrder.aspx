@@ -53,7 +53,7 @@
                 <Columns>
                     <asp:BoundField DataField="ShipmentID" HeaderText="订单号" />
                     <asp:TemplateField HeaderText="操作"><ItemTemplate>
-                        <a href='OrderChange.aspx?shipmentid=<%# Eval("ShipmentID") %>' target="_blank">变更</a>
+                        <a href='OrderChange.aspx?shipmentid=<%# Eval("ShipmentID") %>' target="_blank" rel="opener">变更</a>
                         <a href="javascript:void(0)" onclick="cancelLoad('<%# Eval("ShipmentID") %>')">取消装载</a>
                     </ItemTemplate></asp:TemplateField>
                     <asp:BoundField DataField="SourceOrder" HeaderText="源头单号" />
