@@ -94,7 +94,9 @@ namespace POD.Admin.Tests
         public void SqlCheckerStopsInjectionAndLetsOrdinaryRequestsPass()
         {
             Site site = new Site();
-            Assert.Contains("请求已被终止", site.Get("App/Admin/Logon.aspx?id=1'%20or%20'1'='1").Html);
+            Page stopped = site.Get("App/Admin/Logon.aspx?id=1'%20or%20'1'='1");
+            Assert.Contains("请求已被终止", stopped.Html);
+            Assert.Equal("utf-8", stopped.Response.Content.Headers.ContentType.CharSet);
             Assert.Contains("请求已被终止", site.Get("App/Admin/Logon.aspx").PostBack("BtnConfirm", Site.F("TxtUserName", "x'; drop table users--", "TxtPassword", "x")).Html);
             Assert.Contains("TxtUserName", site.Get("App/Admin/Logon.aspx?type=update&orderid=12,13,&begin=2026-12-01").Html);
         }
