@@ -30,7 +30,7 @@ namespace POD.Admin.App.UI
         {
             if (HasInjection(request.QueryString) || HasInjection(request.Form))
             {
-                response.ContentType = "text/html; charset=utf-8";
+                response.ContentType = "text/html; charset=" + response.ContentEncoding.WebName;
                 response.Write(StopMessage);
                 response.End();
             }
