@@ -19,7 +19,8 @@ namespace POD.Admin.App.Base
             try
             {
                 string picfile = Request.QueryString["filepath"];
-                if (!Utils.IsEmptyString(picfile))
+                string picRoot = Server.MapPath("~/PicFile").TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                if (!Utils.IsEmptyString(picfile) && Path.GetFullPath(picfile).StartsWith(picRoot, StringComparison.OrdinalIgnoreCase))
                 {
                     byte[] buffer = ReadFileFromDisk(picfile);
                     Response.Buffer = true;
