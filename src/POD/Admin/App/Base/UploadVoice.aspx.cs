@@ -7,6 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Brettle.Web.NeatUpload;
 using System.IO;
+using System.Linq;
 using POD.Admin.App.UI;
 
 namespace POD.Admin.App.Base
@@ -41,6 +42,8 @@ namespace POD.Admin.App.Base
                 if (this.MFVoice.Files.Length > 0)
                 {
                     UploadedFile[] ufiles = this.MFVoice.Files;
+                    if (ufiles.Any(u => !new[] { ".wav", ".mp3", ".amr" }.Contains(Path.GetExtension(u.FileName).ToLower())))
+                        throw new Exception("录音文件只能是 wav、mp3、amr 格式！");
                     foreach (UploadedFile ufile in ufiles)
                     {
                         string savePath = Path.Combine(Server.MapPath("~/Resources/Voices"), Path.GetFileName(ufile.FileName));
