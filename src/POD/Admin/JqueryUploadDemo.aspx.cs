@@ -3,6 +3,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.IO;
+using System.Linq;
 using Brettle.Web.NeatUpload;
 using POD.Admin;
 
@@ -47,7 +48,8 @@ namespace POD.Admin
             string name = Path.GetFileName(fileName ?? string.Empty);
             string root = Path.GetFullPath(baseDir).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             string fullPath = Path.GetFullPath(Path.Combine(root, name));
-            if (string.IsNullOrEmpty(name) || !fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase))
+            if (string.IsNullOrEmpty(name) || !fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase)
+                || !new[] { ".wav", ".mp3", ".amr" }.Contains(Path.GetExtension(name).ToLower()))
             {
                 throw new ArgumentException("Invalid file name.", "fileName");
             }
