@@ -137,6 +137,8 @@ namespace POD.Admin.App.Base
 
                 try
                 {
+                    if (HostPage.GetCurrentUserRole() != "Admin")
+                        throw new Exception("只有管理员才能删除用户！");
                     BaseApp apply = new BaseApp();
                     apply.RemoveUser(user_id);
 
