@@ -162,7 +162,7 @@ namespace POD.Admin.App.UI
         /// <param name="message"></param>
         public static void ShowMessage(Control control, Page page, string message)
         {
-            string scriptblock = "alert('" + message.ToString() + "');";
+            string scriptblock = "alert('" + HttpUtility.JavaScriptStringEncode(message.ToString()) + "');";
             ScriptManager.RegisterClientScriptBlock(control, page.GetType(), "message", scriptblock, true);
         }
 
@@ -175,13 +175,13 @@ namespace POD.Admin.App.UI
         /// <param name="result"></param>
         public static void ShowMessage(Control control, Page page, string message, bool result)
         {
-            string scriptblock =  "alert('" + message.ToString() + "');";
+            string scriptblock =  "alert('" + HttpUtility.JavaScriptStringEncode(message.ToString()) + "');";
             ScriptManager.RegisterClientScriptBlock(control, page.GetType(), "message", scriptblock, true);
         }
 
         public static void Show(Page page, string msg)
         {
-            string scriptblock = "alert('" + msg.ToString() + "');";
+            string scriptblock = "alert('" + HttpUtility.JavaScriptStringEncode(msg.ToString()) + "');";
             page.ClientScript.RegisterClientScriptBlock(page.GetType(),"message", scriptblock,true);
         }
 
@@ -192,7 +192,7 @@ namespace POD.Admin.App.UI
         /// <param name="msg"></param>
         public static void ShowAndClose(Page page, string msg)
         {
-            string scriptblock = "alert('" + msg.ToString() + "');window.close();";
+            string scriptblock = "alert('" + HttpUtility.JavaScriptStringEncode(msg.ToString()) + "');window.close();";
             page.ClientScript.RegisterClientScriptBlock(page.GetType(), "message", scriptblock, true);
         }
 
@@ -204,7 +204,7 @@ namespace POD.Admin.App.UI
         public static void ShowConfirm(WebControl Control, string msg)
         {   
             //按确定：返回true，按取消：返回false
-            Control.Attributes.Add("onclick", "return confirm('" + msg + "');");
+            Control.Attributes.Add("onclick", "return confirm('" + HttpUtility.JavaScriptStringEncode(msg) + "');");
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace POD.Admin.App.UI
         public static void ShowAndRedirect(Page page, string msg, string url)
         {
             StringBuilder Builder = new StringBuilder();
-            Builder.AppendFormat("alert('{0}');", msg);
+            Builder.AppendFormat("alert('{0}');", HttpUtility.JavaScriptStringEncode(msg));
             Builder.AppendFormat("location.href='{0}';", url);
             page.ClientScript.RegisterClientScriptBlock(page.GetType(), "message", Builder.ToString(), true);
         }
@@ -452,7 +452,7 @@ namespace POD.Admin.App.UI
                         icon = "error";
                         break;
                 }
-                string script = "artobj.dialog.through({ id: '" + Guid.NewGuid() + "', lock: " + islock.ToString().ToLower() + ", icon: '" + icon + "', title: false, content: '" + msg + "' }).time(" + second + ");";
+                string script = "artobj.dialog.through({ id: '" + Guid.NewGuid() + "', lock: " + islock.ToString().ToLower() + ", icon: '" + icon + "', title: false, content: '" + HttpUtility.JavaScriptStringEncode(msg) + "' }).time(" + second + ");";
                 sb.Append("if (artobj != null) { " + script + " }");
                 sb.Append("</script>");
                 ClientScript.RegisterStartupScript(this.GetType(), "ShowArtMessage", sb.ToString());
@@ -469,7 +469,7 @@ namespace POD.Admin.App.UI
             {
                 StringBuilder sb = new StringBuilder();
                 sb.Append(GetArtDialog());
-                sb.Append("if (artobj != null) { artobj.dialog.alert('" + msg + "'); }");
+                sb.Append("if (artobj != null) { artobj.dialog.alert('" + HttpUtility.JavaScriptStringEncode(msg) + "'); }");
                 sb.Append("</script>");
                 ClientScript.RegisterStartupScript(this.GetType(), "AlertScript", sb.ToString());
             }
@@ -521,7 +521,7 @@ namespace POD.Admin.App.UI
             {
                 StringBuilder sb = new StringBuilder();
                 sb.Append(GetArtDialog());
-                sb.Append("if (artobj != null) { artobj.dialog({time: "+delaytime+",content: '"+msg+"'}); }");
+                sb.Append("if (artobj != null) { artobj.dialog({time: "+delaytime+",content: '"+HttpUtility.JavaScriptStringEncode(msg)+"'}); }");
                 sb.Append("</script>");
                 ClientScript.RegisterStartupScript(this.GetType(), "CloseScript", sb.ToString());
             }
