@@ -265,7 +265,7 @@ namespace POD.Admin.App.UI
             {
                 openscript = "<script language=\"javascript\">window.showModalDialog(\"" + GetRootPath() + tarUrl + "\",\"\",\"dialogWidth=" + width.ToString() + "px;dialogHeight=" + height.ToString() + "px;status=no;help=no\");</script>";
             }
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "Open_" + tarUrl, openscript, true);
+            ClientScript.RegisterClientScriptBlock(this.GetType(), "Open_" + tarUrl, openscript, false);
         }
         public void CloseModalDialog()
         {
