@@ -391,7 +391,7 @@ namespace POD.Admin.App.UI
                     msg = "vcodeerror";
                     break;
             }
-            return "{\"result\": \"" + msg + "\",\"info\":\"" + info + "\"}";
+            return "{\"result\": \"" + msg + "\",\"info\":\"" + HttpUtility.JavaScriptStringEncode(info) + "\"}";
         }
 
         /// <summary>
