@@ -593,7 +593,7 @@ namespace POD.Admin.App.UI
                 fileName = ToHexString(fileName);
                 Response.AddHeader("Content-disposition", "attachment; filename=" + fileName); //以附件形式输出   
             }
-            if (Request.UserAgent.ToLower().IndexOf("firefox") > -1)
+            else if (Request.UserAgent.ToLower().IndexOf("firefox") > -1)
             {
                 Response.AddHeader("Content-Disposition", "attachment;filename=\"" + fileName + "\"");
             }
