@@ -80,6 +80,7 @@ namespace POD.Admin.App.Base
 
         protected void BtnSearch_Click(object sender, EventArgs e)
         {
+            this.ANPager.CurrentPageIndex = 1;
             BindGVShipLoad();
         }
 
