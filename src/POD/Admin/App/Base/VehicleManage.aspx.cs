@@ -119,6 +119,7 @@ namespace POD.Admin.App.Base
 
         protected void btnSear_Click(object sender, EventArgs e)
         {
+            ANPager.CurrentPageIndex = 1;
             BindGVehicles();
         }
 
