@@ -165,6 +165,7 @@ namespace POD.Admin.App.Base
         #region 搜索按钮
         protected void BtnSearch_Click(object sender, EventArgs e)
         {
+            this.ANPager.CurrentPageIndex = 1;
             this.BindGVUser();
         }
         #endregion
