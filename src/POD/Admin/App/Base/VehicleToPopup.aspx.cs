@@ -83,7 +83,7 @@ namespace POD.Admin.App.Base
                 string licensenum = q("licensenum");
                 string warehousename = q("warehousename");
                 TxtLinceNum.Text = licensenum.ToString();
-                DDLWarehouse.Items.FindByText(warehousename).Selected = true;
+                DDLWarehouse.SelectedIndex = DDLWarehouse.Items.IndexOf(DDLWarehouse.Items.FindByText(warehousename));
             }
             LabTitle.Text = Head1.Title;
         }
