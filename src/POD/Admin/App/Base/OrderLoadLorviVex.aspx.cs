@@ -151,9 +151,9 @@ namespace POD.Admin.App.Base
             {
                 POD.BLL.BaseApp myApp = new BaseApp();
                 DataTable dt = myApp.GetPodVehicleByAdminID(wareId, GetCurrentID());
+                this.DDLVehicle.Items.Clear();
                 if (dt != null && dt.Rows.Count > 0)
                 {
-                    this.DDLVehicle.Items.Clear();
                     this.DDLVehicle.DataSource = dt;
                     DDLVehicle.DataTextField = "licensenum";
                     DDLVehicle.DataValueField = "licensenum";
