@@ -95,7 +95,7 @@ namespace POD.Admin.App.Base
             string fileName = Path.GetFileName(InputFile.FileName);
             string fileExtension = Path.GetExtension(fileName);
 
-            if (fileExtension != ".jpg" && fileExtension != ".gif" && fileExtension != ".png" && fileExtension != ".bmp" && fileExtension != ".JPEG")
+            if (!new[] { ".jpg", ".jpeg", ".gif", ".png", ".bmp" }.Contains(fileExtension.ToLower()))
             {
                 Label1.Text = "文件只能是 jpg、gif、png、bmp格式……";
                 return null;
