@@ -70,7 +70,7 @@ namespace POD.Admin.App.Base
                         if (row["warehouseid"].ToString() == item.Value)
                         {
                             item.Selected = true;
-                            item.Text = item.Text.IndexOf("font") == -1 ? "<font color=’Black’>" + item.Text + "</font>" : item.Text.Replace("red", "Black");
+                            item.Text = item.Text.IndexOf("font") == -1 ? "<font color='Black'>" + item.Text + "</font>" : item.Text.Replace("red", "Black");
 
                         }
                     }
