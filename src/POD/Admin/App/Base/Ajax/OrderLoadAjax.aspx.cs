@@ -57,6 +57,8 @@ namespace POD.Admin.App.Base.Ajax
                                     oBaseApp.OrderLoad(oInfo);
                                 }
                             }
+                            else
+                                throw new Exception("POD账号不存在！");
                             sbf.Append(HostPage.GetJsonStringResult("OK", AjaxMessageType.Info));
                         }
                     }
