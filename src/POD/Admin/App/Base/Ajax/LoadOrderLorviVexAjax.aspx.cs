@@ -88,7 +88,11 @@ namespace POD.Admin.App.Base.Ajax
                                     app.PostOrderInfo(lorviVexOrder.SourceOrder);
                                 }
                             }
+                            else
+                                throw new Exception("POD账号不存在！");
                         }
+                        else
+                            throw new Exception("选中订单不存在或已装载！");
                         sbJsonResult.Append(HostPage.GetJsonStringResult("OK", AjaxMessageType.Info));
                     }
                 }
