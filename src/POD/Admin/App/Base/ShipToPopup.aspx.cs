@@ -96,6 +96,8 @@ namespace POD.Admin.App.Base
                 string Company = q("Company");
                 BaseApp myApp = new BaseApp();
                 ST = myApp.GetShipTo(Customer, Company);
+                if (ST == null)
+                    throw new Exception("该送货地址不存在！");
             }
             
             ST.Name = this.TxtName.Text.Trim();
