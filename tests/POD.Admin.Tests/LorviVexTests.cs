@@ -94,5 +94,23 @@ namespace POD.Admin.Tests
             Assert.Contains("<td>顺丰速运</td>", other.Html);
             Assert.DoesNotContain("<td>德邦物流</td>", other.Html);
         }
+
+        [Fact]
+        public void VehicleListIsThatOfTheLastSearchedWarehouseEvenWithoutVehicles()
+        {
+            // an admin of 上海仓 and of a new warehouse that has no vehicles yet
+            Site.Db("insert into warehouses (warehouse, warehousename) values (@id, '新仓')", "WH09");
+            Site.Db("insert into users (userid, pwd, username, userstatus, usertype, userrole, createuser, expiredate)"
+                + " values (@id, @id, '新仓经理', '1', '0', 'Admin', 'system', '2099-12-31')", "wh09admin");
+            Site.Db("insert into user_warehouses (userid, warehouseid) select u.id, w.id from users u, warehouses w"
+                + " where u.userid = @id and w.warehouse in ('WH01', 'WH09')", "wh09admin");
+            Site.Db("insert into user_projects (userid, projectid) select u.id, p.id from users u, projects p where u.userid = @id", "wh09admin");
+            Site site = Site.LoggedOn("wh09admin", "wh09admin");
+            Page found = Search(site, new Dictionary<string, string> { { "DDLWarehouse", "WH01" } });
+            Assert.Contains("<option value=\"沪A001\">", found.Html);
+            Page other = found.PostBack("BtnSearch", new Dictionary<string, string> { { "DDLWarehouse", "WH09" } }).PostBack("BtnSearch", new Dictionary<string, string> { { "DDLWarehouse", "" } });
+            Assert.True(OrderTests.GridRows(other) > 0);
+            Assert.Matches("<select[^>]*DDLVehicle[^>]*>\\s*<option[^>]*>---请选择---</option>\\s*</select>", other.Html);
+        }
     }
 }

@@ -73,6 +73,7 @@ namespace POD.Admin.Tests
             Page second = all.PostBack("ANPager", null, "2");
             Assert.Contains("第2/", second.Html);
             Assert.Equal(Math.Min(20, total - 20), GridRows(second));
+            Assert.Equal(1, GridRows(second.PostBack("BtnSearch", Site.F("TxtOrderNo", "DM261012"))));
 
             // a warehouse's POD users are listed after choosing it
             Page chosen = all.PostBack("DDLWarehouse", new Dictionary<string, string> { { "DDLWarehouse", "WH02" } });

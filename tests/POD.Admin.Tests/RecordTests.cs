@@ -182,6 +182,7 @@ namespace POD.Admin.Tests
             src = HttpUtility.HtmlDecode(Regex.Match(done.Html, "<img[^>]*src=\"([^\"]*)\"").Groups[1].Value);
             Assert.Equal("new picture", site.Get("App/Base/" + src).Html);
             Assert.Contains(HttpUtility.UrlEncode(file), Rows(Search(site, Unupdated))["SR0105"][17]);
+            Assert.Contains("图片上传成功", done.Upload("button2", "FileUpload1", "PHOTO.JPG", "camera picture").Html);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using System.Web.Script.Serialization;
 using Xunit;
 
 namespace POD.Admin.Tests
@@ -101,6 +102,11 @@ namespace POD.Admin.Tests
             string result = AjaxPost(site, "import", "1", "../Web.config");
             Assert.Contains("error", result);
             Assert.Contains("文件名无效", result);
+
+            // a file that is not in Temp: the error, which quotes the path, still parses as JSON
+            Dictionary<string, object> missing = new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(AjaxPost(site, "import", "1", "gone.xlsx"));
+            Assert.Equal("error", missing["result"]);
+            Assert.Contains("gone.xlsx", (string)missing["info"]);
         }
 
         private static Page Upload(Site site, string fileName, byte[] content)

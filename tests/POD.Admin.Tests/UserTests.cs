@@ -32,7 +32,9 @@ namespace POD.Admin.Tests
             Site site = Site.LoggedOn();
             Page first = site.Get(Manage);
             Assert.Contains("staff12", UserIds(first));
-            Assert.Contains("staff13", UserIds(first.PostBack("ANPager", null, "2")));
+            Page second = first.PostBack("ANPager", null, "2");
+            Assert.Contains("staff13", UserIds(second));
+            Assert.Equal(new[] { "driver01", "driver02", "driver03" }, UserIds(second.PostBack("BtnSearch", Site.F("DDLUserType", "1"))));
 
             Assert.Equal(new[] { "staff10", "staff11", "staff12", "staff13", "staff14", "staff15" }, UserIds(Search(site, "staff1")));
             Page drivers = Search(site, "", "1");

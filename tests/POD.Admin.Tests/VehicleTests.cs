@@ -32,7 +32,9 @@ namespace POD.Admin.Tests
             Page first = site.Get("App/Base/VehicleManage.aspx");
             Assert.Contains("共23条", first.Html);
             Assert.Equal(20, FirstCells(first, "GVehicle").Count);
-            Assert.Equal(new[] { "沪A013", "沪A014", "沪A015" }, FirstCells(first.PostBack("ANPager", null, "2"), "GVehicle"));
+            Page second = first.PostBack("ANPager", null, "2");
+            Assert.Equal(new[] { "沪A013", "沪A014", "沪A015" }, FirstCells(second, "GVehicle"));
+            Assert.Equal(8, FirstCells(second.PostBack("BtnSearch", Site.F("DDLWarehouse", "WH02")), "GVehicle").Count);
             Assert.Equal(8, FirstCells(SearchVehicles(site, "WH02", ""), "GVehicle").Count(l => l.StartsWith("京A")));
             Assert.Equal(new[] { "沪A010", "沪A011", "沪A012", "沪A013", "沪A014", "沪A015" }, FirstCells(SearchVehicles(site, "WH01", "A01"), "GVehicle"));
             Assert.Contains("没有符合条件的信息！", SearchVehicles(site, "", "粤A").Html);
@@ -52,6 +54,8 @@ namespace POD.Admin.Tests
             Page edit = site.Get("App/Base/" + link);
             Assert.Equal("测A401", edit.Fields()["TxtLinceNum"]);
             Assert.Equal(Option(edit, "北京仓"), edit.Fields()["DDLWarehouse"]);
+            // a link whose warehouse is no longer among the user's opens with no warehouse chosen
+            Assert.Equal("", site.Get("App/Base/" + link.Replace(HttpUtility.UrlEncode("北京仓"), HttpUtility.UrlEncode("广州仓"))).Fields()["DDLWarehouse"]);
             Assert.Contains("编辑成功", edit.PostBack("btnSave", Site.F("TxtLinceNum", "测A402", "DDLWarehouse", Option(edit, "上海仓"))).Html);
             Assert.Equal(new[] { "测A402" }, FirstCells(list = SearchVehicles(site, "WH01", "测A4"), "GVehicle"));
 
@@ -113,7 +117,9 @@ namespace POD.Admin.Tests
             Page all = SearchLoads(site, "", "", "", "", "");
             Assert.Contains("共26条", all.Html);
             Assert.Equal(20, FirstCells(all, "GVLoadInfo").Count);
-            Assert.Equal(6, FirstCells(all.PostBack("ANPager", null, "2"), "GVLoadInfo").Count);
+            Page second = all.PostBack("ANPager", null, "2");
+            Assert.Equal(6, FirstCells(second, "GVLoadInfo").Count);
+            Assert.Equal(9, FirstCells(second.PostBack("BtnSearch", Site.F("TxtDriverNo", "driver03")), "GVLoadInfo").Count);
 
             Page refused = SearchLoads(site, "", "driver03", "2", "2026-11-01", "2026-11-05");
             Assert.Equal(new[] { "LD0005", "LD0011", "LD0017", "LD0023" }, FirstCells(refused, "GVLoadInfo").OrderBy(x => x));
