@@ -13,9 +13,7 @@ namespace POD.Admin.App.Base
     public partial class QueryOrder : HostPage
     {
         /// <summary>
-        /// Rows per page requested from GetOrders; BindGVOrder sets the pager's PageSize to the
-        /// literal 20, so changing this alone leaves the pager's page count out of step with the
-        /// data.
+        /// Rows per page requested from GetOrders and given to the pager's PageSize.
         /// </summary>
         private int pagesize = 20;
         private int pageindex = 1;
@@ -169,9 +167,8 @@ namespace POD.Admin.App.Base
                     this.ANPager.Visible = true;                        
                     this.GVOrderInfo.DataSource = dt;
                     this.GVOrderInfo.DataBind();                        
-                    // The pager needs PageSize and RecordCount to compute its page links; 20 has
-                    // to match pagesize.
-                    this.ANPager.PageSize = 20;                         
+                    // The pager needs PageSize and RecordCount to compute its page links.
+                    this.ANPager.PageSize = this.pagesize;                         
                     this.ANPager.RecordCount = this.counts;             
                 }
                 else

@@ -62,7 +62,7 @@ namespace POD.Admin.App.Base
                     this.GVLoadInfo.DataSource = dt;
                     this.GVLoadInfo.DataBind();
 
-                    this.ANPager.PageSize = 20;
+                    this.ANPager.PageSize = pagesize;
                     this.ANPager.RecordCount = counts;
                 }
                 else

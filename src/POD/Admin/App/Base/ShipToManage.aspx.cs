@@ -11,9 +11,6 @@ namespace POD.Admin.App.Base
 {
     public partial class ShipToManage : HostPage
     {
-        /// <summary>
-        /// Must match the literal 20 given to ANPager.PageSize in BindGVShipTo.
-        /// </summary>
         private int pagesize = 20;
         private int pageindex = 1;
         private int pagecount;
@@ -65,7 +62,7 @@ namespace POD.Admin.App.Base
                     this.GVShipTo.Visible = true;
                     this.GVShipTo.DataSource = dt;
                     this.GVShipTo.DataBind();                     
-                    this.ANPager.PageSize = 20;           
+                    this.ANPager.PageSize = this.pagesize;           
                     // The total count from GetShipTos lets the pager compute how many pages there
                     // are.
                     this.ANPager.RecordCount = this.counts;

@@ -95,7 +95,7 @@ namespace POD.Admin.App.Base
                     this.GVUser.Visible = true;
                     this.GVUser.DataSource = BaseHelper.ConvertToUsers(dt);
                     this.GVUser.DataBind();
-                    this.ANPager.PageSize = 20;
+                    this.ANPager.PageSize = pagesize;
                     this.ANPager.RecordCount = counts;
                 }
                 else

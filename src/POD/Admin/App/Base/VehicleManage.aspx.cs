@@ -87,7 +87,7 @@ namespace POD.Admin.App.Base
                     this.GVehicle.DataSource = dt;
                     this.GVehicle.DataBind();
 
-                    this.ANPager.PageSize = 20;
+                    this.ANPager.PageSize = pagesize;
                     this.ANPager.RecordCount = counts;
                 }
                 else
