@@ -54,9 +54,9 @@ namespace POD.Admin.App.Base
                 }
 
                 //extension获取上传文件的扩展名
-                string NameOfExtension = System.IO.Path.GetExtension(FUExcel.FileName).ToLower();
+                string extension = System.IO.Path.GetExtension(FUExcel.FileName).ToLower();
 
-                if (!NameOfExtension.Equals(".xls") && !NameOfExtension.Equals(".xlsx"))
+                if (!extension.Equals(".xls") && !extension.Equals(".xlsx"))
                 {
                     SetMessage(MessageBar, "文件类型错误，仅限excel文件（扩展名为.xls或.xlsx），请确认！", HostPage.MessageType.Error);
                     return;
@@ -69,7 +69,7 @@ namespace POD.Admin.App.Base
                     return;
                 }
 
-                string virtualPath = string.Format("~/Temp/{0}{1}", Guid.NewGuid().ToString().ToLower(), NameOfExtension);
+                string virtualPath = string.Format("~/Temp/{0}{1}", Guid.NewGuid().ToString().ToLower(), extension);
 
                 FUExcel.PostedFile.SaveAs(Server.MapPath(virtualPath));
 
