@@ -38,7 +38,7 @@ namespace POD.Admin.App.UI
             VcodeError = 5
         }
 
-        public enum JosnResultType
+        public enum JsonResultType
         {
             String=0,
             List=1
@@ -335,7 +335,7 @@ namespace POD.Admin.App.UI
         }
 
 
-        public static string GetJsonResult(JosnResultType type,string info,string otherinfo, AjaxMessageType msgtype)
+        public static string GetJsonResult(JsonResultType type,string info,string otherinfo, AjaxMessageType msgtype)
         {
             string msg="";
             switch (msgtype)
@@ -357,10 +357,10 @@ namespace POD.Admin.App.UI
             sb.Append("{result: '"+msg+"',");
             switch (type)
             {
-                case JosnResultType.String:
+                case JsonResultType.String:
                     sb.Append("info:'" + info + "',");
                     break;
-                case JosnResultType.List:
+                case JsonResultType.List:
                     sb.Append("info:[" + info + "],");
                     break;
             }            
