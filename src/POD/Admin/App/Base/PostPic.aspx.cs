@@ -70,7 +70,7 @@ namespace POD.Admin.App.Base
             System.IO.MemoryStream tempStream = new System.IO.MemoryStream();
             while ((b = theStream.ReadByte()) != -1)
             {
-                tempStream.WriteByte(((byte) b));
+                tempStream.WriteByte((byte)b);
             }
             return tempStream.ToArray();
         }

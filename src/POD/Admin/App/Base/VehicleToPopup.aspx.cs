@@ -82,7 +82,7 @@ namespace POD.Admin.App.Base
                 Head1.Title = "编辑车辆信息";
                 string licensenum = q("licensenum");
                 string warehousename = q("warehousename");
-                TxtLinceNum.Text = licensenum.ToString();
+                TxtLinceNum.Text = licensenum;
                 DDLWarehouse.SelectedIndex = DDLWarehouse.Items.IndexOf(DDLWarehouse.Items.FindByText(warehousename));
             }
             LabTitle.Text = Head1.Title;

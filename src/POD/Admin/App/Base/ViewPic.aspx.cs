@@ -151,7 +151,7 @@ namespace POD.Admin.App.Base
             }
             catch (Exception ex)
             {
-                throw new ApplicationException(ex.Message.ToString());
+                throw new ApplicationException(ex.Message);
             }
 
             return fileUpLoad;

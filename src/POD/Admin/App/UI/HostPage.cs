@@ -84,25 +84,25 @@ namespace POD.Admin.App.UI
 
         public static int GetCurrentID()
         {
-            UserSession userSession = Profile.GetProfile() as UserSession;
+            UserSession userSession = Profile.GetProfile();
             return userSession.ID;
         }
 
         public static string GetCurrentUserID()
         {
-            UserSession userSession = Profile.GetProfile() as UserSession;
+            UserSession userSession = Profile.GetProfile();
             return userSession.UserID;
         }
 
         public static string GetCurrentUserRole()
         {
-            UserSession userSession = Profile.GetProfile() as UserSession;
+            UserSession userSession = Profile.GetProfile();
             return userSession.UserRole;
         }
 
         public static string GetCurrentUserType()
         {
-            UserSession userSession = Profile.GetProfile() as UserSession;
+            UserSession userSession = Profile.GetProfile();
             return userSession.UserType;
         }
 
@@ -305,7 +305,7 @@ namespace POD.Admin.App.UI
         {
             if (Request[s] != null && Request[s].Length > 0)
             {
-                return Request[s].ToString();
+                return Request[s];
             }
             return string.Empty;
         }
@@ -321,7 +321,7 @@ namespace POD.Admin.App.UI
         {
             if (Request.QueryString[s] != null && Request.QueryString[s] != "")
             {
-                return Request.QueryString[s].ToString();
+                return Request.QueryString[s];
             }
             return string.Empty;
         }

@@ -27,7 +27,7 @@ namespace POD.Admin.App.Base.Ajax
                         var filename = this.f("filename");
                         var type = this.f("type");
                         var userid = this.f("userid");
-                        string tempDir = Path.GetFullPath(HttpRuntime.AppDomainAppPath.ToString() + "Temp\\");
+                        string tempDir = Path.GetFullPath(HttpRuntime.AppDomainAppPath + "Temp\\");
                         string filepath = Path.GetFullPath(Path.Combine(tempDir, filename));
                         if (!filepath.StartsWith(tempDir, StringComparison.OrdinalIgnoreCase))
                             throw new Exception("文件名无效！");
