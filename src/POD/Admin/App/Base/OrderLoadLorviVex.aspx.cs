@@ -186,8 +186,7 @@ namespace POD.Admin.App.Base
                 string ShipToAttentionto = this.TxtShipToAttentionto.Text.Trim();
                 string BeginDate = this.TxtBeginDate.Value;
                 string Carrier = this.TxtCarrier.Text.Trim();
-                DateTime dofirst = Convert.ToDateTime(this.TxtEndDate.Value).AddDays(1);
-                string EndDate = dofirst.ToString("yyyy-MM-dd");
+                string EndDate = Convert.ToDateTime(this.TxtEndDate.Value).AddDays(1).ToString("yyyy-MM-dd");
                 //获得专资送的订单 
                 LorviVexApp lorviVexApp = new LorviVexApp();
                 string guid = Guid.NewGuid().ToString().Replace("-","");

@@ -281,8 +281,7 @@ namespace POD.Admin.App.Base
                     html.Append(row["Record_Time"].ToString() + "\t\n");
                 }
 
-                HttpResponse resp;
-                resp = this.Page.Response;
+                HttpResponse resp = this.Page.Response;
                 resp.Charset = "GB2312";
                 resp.ContentEncoding = System.Text.Encoding.GetEncoding("GB2312");
                 resp.AddHeader("Content-Disposition", "attachment;filename=" + HttpUtility.UrlEncode(strExcelFileName, System.Text.Encoding.UTF8));

@@ -647,8 +647,7 @@ namespace POD.Admin.App.UI
             {
                 if (NeedToEncode(chars[i]))
                 {
-                    string encodedString = ToHexString(chars[i]);
-                    builder.Append(encodedString);
+                    builder.Append(ToHexString(chars[i]));
                 }
                 else
                 {

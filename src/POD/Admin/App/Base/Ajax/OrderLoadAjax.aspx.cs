@@ -140,8 +140,7 @@ namespace POD.Admin.App.Base.Ajax
             DateTime dt = loadingtime.AddDays(iAddDays);
             dt = dt.AddHours(iAddHours);
 
-            string strRtn = dt.ToString();
-            return strRtn;
+            return dt.ToString();
         }
     }
 }
