@@ -17,16 +17,16 @@ namespace POD.Admin.App.Admin
             try
             {               
             }
-            catch (MissSessionException exception)
+            catch (MissSessionException)
             {
                 string url = Server.HtmlEncode(GetRootPath() + "/App/Admin/MissSessionWarn.aspx");
                 Response.Redirect(url);
             }
-            catch (System.Threading.ThreadAbortException ex)
+            catch (System.Threading.ThreadAbortException)
             {
                 return;
             }
-            catch (Exception exception2)
+            catch (Exception)
             {
                 throw;
             }                

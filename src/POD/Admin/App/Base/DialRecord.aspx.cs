@@ -32,7 +32,7 @@ namespace POD.Admin.App.Base
             {
                 return;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw;
             }

@@ -36,7 +36,7 @@ namespace POD.Admin.App.Base
             {
                 return;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return;
             }          
@@ -53,7 +53,7 @@ namespace POD.Admin.App.Base
                     myFile.Close();
                     return img;
                 }
-                catch(Exception ex)
+                catch(Exception)
                 {
                     return new byte[] { };                    
                 }                

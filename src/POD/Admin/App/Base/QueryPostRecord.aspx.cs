@@ -33,7 +33,7 @@ namespace POD.Admin.App.Base
                     BindDDLPodUser();
                 }
             }
-            catch (MissSessionException exc)
+            catch (MissSessionException)
             {
                 string strJumpto = Server.HtmlEncode(HostPage.GetRootPath() + "/App/Admin/MissSessionWarn.aspx");
                 Response.Redirect(strJumpto);

@@ -24,7 +24,7 @@ namespace POD.Admin.App.Base
             try
             {
             }
-            catch (MissSessionException exc)
+            catch (MissSessionException)
             {
                 string strJumpto = Server.HtmlEncode(HostPage.GetRootPath() + "/App/Admin/MissSessionWarn.aspx");
                 Response.Redirect(strJumpto);

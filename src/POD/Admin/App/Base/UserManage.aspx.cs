@@ -37,12 +37,12 @@ namespace POD.Admin.App.Base
                     }
                 }
             }
-            catch (MissSessionException ex)
+            catch (MissSessionException)
             {
                 string toLogonURL = HttpUtility.HtmlEncode(HostPage.GetRootPath() + "/App/Admin/MissSessionWarn.aspx");
                 Response.Redirect(toLogonURL);
             }
-            catch (System.Threading.ThreadAbortException ex) { }
+            catch (System.Threading.ThreadAbortException) { }
             catch (Exception)
             {
                 throw;

@@ -35,7 +35,7 @@ namespace POD.Admin.App.Base
             {
                 return;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw;
             }

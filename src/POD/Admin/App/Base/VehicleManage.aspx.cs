@@ -29,7 +29,7 @@ namespace POD.Admin.App.Base
                     BindGVehicles();
                 }
             }
-            catch (MissSessionException exc)
+            catch (MissSessionException)
             {
                 string strJumpto = Server.HtmlEncode(HostPage.GetRootPath() + "/App/Admin/MissSessionWarn.aspx");
                 Response.Redirect(strJumpto);

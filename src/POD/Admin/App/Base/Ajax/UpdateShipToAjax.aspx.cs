@@ -46,7 +46,7 @@ namespace POD.Admin.App.Base.Ajax
                         resultSb.Append(HostPage.GetJsonStringResult("OK", HostPage.AjaxMessageType.Info));
                     }
                 }
-                catch (MissSessionException ex)
+                catch (MissSessionException)
                 {
                     resultSb.Append(HostPage.GetJsonStringResult(HostPage.CONSTR_TIMEOUTWARING, HostPage.AjaxMessageType.TimeOut));
                 }
