@@ -139,8 +139,8 @@ namespace POD.Admin.App.Base
                 {
                     if (HostPage.GetCurrentUserRole() != "Admin")
                         throw new Exception("只有管理员才能删除用户！");
-                    BaseApp apply = new BaseApp();
-                    apply.RemoveUser(user_id);
+                    BaseApp bll = new BaseApp();
+                    bll.RemoveUser(user_id);
 
                     this.BindGVUser();
                     this.SetMessage(this.MessageBar, "删除成功！", HostPage.MessageType.Info);

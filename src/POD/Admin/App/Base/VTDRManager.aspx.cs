@@ -50,12 +50,12 @@ namespace POD.Admin.App.Base
             {
                 Thread.Sleep(500);//延迟500毫秒
                 string userid = TxtUserID.Text;
-                string licenseumber = TxtLicenseNumber.Text;
+                string licenseNumber = TxtLicenseNumber.Text;
                 string BeginDate = TxtBeginDate.Value;
                 string EndDate = TxtEndDate.Value;
 
                 BaseApp modelManager = new BaseApp();
-                DataTable dtRecords = modelManager.GetVTDR(userid,licenseumber,BeginDate,EndDate);
+                DataTable dtRecords = modelManager.GetVTDR(userid,licenseNumber,BeginDate,EndDate);
                 if (dtRecords != null && dtRecords.Rows.Count > 0)
                 {
                     MessageBar.Visible = false;
@@ -99,12 +99,12 @@ namespace POD.Admin.App.Base
             try
             {                
                 string userid = TxtUserID.Text;
-                string licenseumber = TxtLicenseNumber.Text;
+                string licenseNumber = TxtLicenseNumber.Text;
                 string BeginDate = TxtBeginDate.Value;
                 string EndDate = TxtEndDate.Value;
 
                 BaseApp modelManager = new BaseApp();
-                DataTable dtRecords = modelManager.GetVTDR(userid, licenseumber, BeginDate, EndDate);
+                DataTable dtRecords = modelManager.GetVTDR(userid, licenseNumber, BeginDate, EndDate);
                 if (dtRecords.Rows.Count < 1)
                 {
                     SetMessage(MessageBar, "没有符合条件的信息！", MessageType.Warning);

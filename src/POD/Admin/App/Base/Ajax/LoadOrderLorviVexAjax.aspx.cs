@@ -51,7 +51,7 @@ namespace POD.Admin.App.Base.Ajax
                         sSelectIDStr = sSelectIDStr.Substring(0, sSelectIDStr.Length - 1);
                         string DriverID = f("userid");
                         string Uuid = f("uuid");
-                        string LincenseNum = f("linceid");
+                        string LicenseNum = f("linceid");
 
                         
                         LorviVexApp VApp = new LorviVexApp();
@@ -83,7 +83,7 @@ namespace POD.Admin.App.Base.Ajax
                                     lorviVexOrder.Project = row["project"].ToString();
                                     lorviVexOrder.Warehouse = row["warehouse"].ToString();
                                     lorviVexOrder.IsLorviVexOrder = "1";
-                                    lorviVexOrder.LicenseNum = LincenseNum;
+                                    lorviVexOrder.LicenseNum = LicenseNum;
                                     app.OrderLoad(lorviVexOrder, Uuid);
                                     app.PostOrderInfo(lorviVexOrder.SourceOrder);
                                 }
